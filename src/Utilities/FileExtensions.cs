@@ -1,0 +1,34 @@
+using System;
+using System.Runtime.InteropServices;
+
+
+namespace Utilities
+{
+	public static class FileExtensions
+	{
+		[DllImport ("shell32.dll")]
+		private static extern void ILFree (IntPtr pidl);
+		[DllImport ("shell32.dll", ExactSpelling = true, CharSet = CharSet.Unicode)]
+		private static extern IntPtr ILCreateFromPathW (string pszPath);
+		[DllImport ("shell32.dll")]
+		private static extern int SHOpenFolderAndSelectItems (IntPtr pidlFolder, uint cidl, IntPtr apidl, uint dwFlags);
+
+		/// <summary>
+		/// Opens the containing folder in Explorer with the file selected. With cidl 0, the shell
+		/// selects the item that the full-path PIDL itself names.
+		/// </summary>
+		public static void OpenInExplorer (string fileFullPath)
+		{
+			IntPtr hIl = ILCreateFromPathW (fileFullPath);
+			if (hIl == IntPtr.Zero) {
+				throw new ArgumentNullException ("ILCreateFromPathW: return null");
+			}
+
+			try {
+				Marshal.ThrowExceptionForHR (SHOpenFolderAndSelectItems (hIl, 0, IntPtr.Zero, 0));
+			} finally {
+				ILFree (hIl);
+			}
+		}
+	}
+}
