@@ -66,7 +66,7 @@ namespace TalteZa
 
             string cultureName = CultureInfo.CurrentCulture.Name;
             // This must come after _StrRes is created, because the setter writes its Language.
-            IsChinese = cultureName.Substring(0, 2) == "zh";
+            IsChinese = cultureName.StartsWith("zh");
 
             FailedClearBtn.Click += CountClearBtn_Click;
             SucceedClearBtn.Click += CountClearBtn_Click;
@@ -393,7 +393,7 @@ namespace TalteZa
                 rlt = _Project.Load(filePath);
                 if (rlt == null)
                 {
-                    Report(ReportType.Action, Project.ktdprj.info_FileLoaded + Path.GetFileName(filePath));
+                    Report(ReportType.Action, ktdprj.info_FileLoaded + Path.GetFileName(filePath));
                 }
                 SetPrjCtrls(_Project, PrjEditElement.All);
                 TabPage page = PrjList_ProjectTabPage;
@@ -420,7 +420,7 @@ namespace TalteZa
                     rlt = _IspFile.LoadFile(filePath);
                     if (rlt == null)
                     {
-                        Report(ReportType.Action, Project.ktdprj.info_FileLoaded + Path.GetFileName(filePath));
+                        Report(ReportType.Action, ktdprj.info_FileLoaded + Path.GetFileName(filePath));
                     }
                     CurrentFile = _IspFile;
                 }

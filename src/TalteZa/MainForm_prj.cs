@@ -24,27 +24,6 @@ namespace TalteZa
     public partial class MainForm : Form
     {
         /// <summary>
-        /// Layout passed to the WM_COPYDATA message; the string is marshalled as an ANSI pointer,
-        /// so cbData counts characters of lpData, not bytes with a terminator.
-        /// </summary>
-        private struct COPYDATASTRUCT_String
-        {
-            public uint dwData;
-            public int cbData;
-            [MarshalAs(UnmanagedType.LPStr)]
-            public string lpData;
-
-            public COPYDATASTRUCT_String(uint _dwData, string _lpData)
-            {
-                dwData = _dwData;
-                lpData = _lpData;
-                // Length is the UTF-16 character count, which equals the marshalled byte count
-                // only for single-byte ANSI text; a null _lpData throws here.
-                cbData = _lpData.Length;
-            }
-        }
-
-        /// <summary>
         /// Identifies parameter controls; the high nibble groups them (0x0x, 0x1x, 0x2x, 0x3x), so
         /// new entries should keep to their group's range.
         /// </summary>
@@ -654,7 +633,7 @@ namespace TalteZa
         /// </summary>
         private int Start_SelectList_Dec()
         {
-            Start_SelectList.RemoveLast();
+            Start_SelectList.RemoveLast<string>();
             var count = Start_SelectList.Count;
             if (base.Start_Select >= count)
             {

@@ -17,7 +17,7 @@ namespace Utilities
 		/// Opens the containing folder in Explorer with the file selected. With cidl 0, the shell
 		/// selects the item that the full-path PIDL itself names.
 		/// </summary>
-		public static void OpenInExplorer (string fileFullPath)
+		public static void OpenInExplorer (this string fileFullPath)
 		{
 			IntPtr hIl = ILCreateFromPathW (fileFullPath);
 			if (hIl == IntPtr.Zero) {

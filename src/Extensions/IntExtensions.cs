@@ -1,0 +1,10 @@
+namespace Extensions
+{
+	public static class IntExtensions
+	{
+		public static bool IsEven (this int value)
+		{
+			return (value & 1) == 0;
+		}
+	}
+}

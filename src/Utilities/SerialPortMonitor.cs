@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.Management;
+using System.Threading;
+
+
+namespace Utilities
+{
+	/// <summary>
+	/// Polls WMI for serial ports. The events are raised through the synchronization context of
+	/// the thread that called Start, so a form's handlers run on its UI thread.
+	/// </summary>
+	public static class SerialPortMonitor
+	{
+		public static event Action<List<DeviceProperties>> PortInit;
+		/// <summary>
+		/// The flag is true when the port was removed.
+		/// </summary>
+		public static event Action<DeviceProperties, bool> PortChanged;
+
+		static readonly object _Lock = new object ();
+		static List<DeviceProperties> _Ports;
+		static Timer _Timer;
+		static SynchronizationContext _Context;
+
+		public static List<DeviceProperties> WMI_QuerySerialPortProperties ()
+		{
+			var list = new List<DeviceProperties> ();
+			using (var searcher = new ManagementObjectSearcher ("SELECT * FROM Win32_SerialPort")) {
+				foreach (ManagementBaseObject port in searcher.Get ()) {
+					list.Add (new DeviceProperties (port ["DeviceID"] as string, port ["Name"] as string, port ["PNPDeviceID"] as string));
+				}
+			}
+			return list;
+		}
+
+		public static void Start (int periodMs)
+		{
+			lock (_Lock) {
+				_Context = SynchronizationContext.Current ?? new SynchronizationContext ();
+				_Ports = null;
+				_Timer?.Dispose ();
+				_Timer = new Timer (Poll, null, 0, periodMs);
+			}
+		}
+
+		static void Poll (object state)
+		{
+			List<DeviceProperties> found;
+			try {
+				found = WMI_QuerySerialPortProperties ();
+			} catch (Exception) {
+				return;
+			}
+			lock (_Lock) {
+				if (_Timer == null) {
+					return;
+				}
+				var old = _Ports;
+				_Ports = found;
+				if (old == null) {
+					_Context.Post (_ => PortInit?.Invoke (found), null);
+					return;
+				}
+				foreach (var port in old) {
+					if (!found.Exists (p => p.Name == port.Name)) {
+						_Context.Post (_ => PortChanged?.Invoke (port, true), null);
+					}
+				}
+				foreach (var port in found) {
+					if (!old.Exists (p => p.Name == port.Name)) {
+						_Context.Post (_ => PortChanged?.Invoke (port, false), null);
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// The port of that name as last polled, or null.
+		/// </summary>
+		public static DeviceProperties GetPortProperties (string portName)
+		{
+			lock (_Lock) {
+				return _Ports?.Find (p => p.Name == portName);
+			}
+		}
+
+		public static void Dispose ()
+		{
+			lock (_Lock) {
+				_Timer?.Dispose ();
+				_Timer = null;
+				_Ports = null;
+			}
+		}
+	}
+}

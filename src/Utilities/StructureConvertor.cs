@@ -1,0 +1,50 @@
+using System;
+using System.Runtime.InteropServices;
+
+
+namespace Utilities
+{
+	/// <summary>
+	/// Marshals [StructLayout] classes to and from their byte layout.
+	/// </summary>
+	public static class StructureConvertor
+	{
+		public static T ToStructure<T> (this byte[] buf, int startIndex = 0)
+		{
+			if (buf.Length - startIndex < Marshal.SizeOf (typeof (T))) {
+				throw new ArgumentOutOfRangeException (nameof (startIndex));
+			}
+			GCHandle handle = GCHandle.Alloc (buf, GCHandleType.Pinned);
+			try {
+				return (T)Marshal.PtrToStructure (handle.AddrOfPinnedObject () + startIndex, typeof (T));
+			} finally {
+				handle.Free ();
+			}
+		}
+
+		/// <summary>
+		/// Writes the layout of structure into buf at startIndex and returns its size.
+		/// </summary>
+		public static int ToBytes (object structure, byte[] buf, int startIndex)
+		{
+			int size = Marshal.SizeOf (structure);
+			if (buf.Length - startIndex < size) {
+				throw new ArgumentOutOfRangeException (nameof (startIndex));
+			}
+			GCHandle handle = GCHandle.Alloc (buf, GCHandleType.Pinned);
+			try {
+				Marshal.StructureToPtr (structure, handle.AddrOfPinnedObject () + startIndex, false);
+			} finally {
+				handle.Free ();
+			}
+			return size;
+		}
+
+		public static byte[] ToBytes (object structure)
+		{
+			byte[] buf = new byte[Marshal.SizeOf (structure)];
+			ToBytes (structure, buf, 0);
+			return buf;
+		}
+	}
+}
