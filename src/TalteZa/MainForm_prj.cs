@@ -288,9 +288,9 @@ namespace TalteZa
             {
                 return Basic.info_VerifyFailed;
             }
-            // The first 16 bytes must spell the marker; padding bytes after it are part of the
-            // comparison, so the stored marker must match exactly.
-            if (Encoding.ASCII.GetString(stream_4K, 0, 16) != "TalteZaPrjMrk")
+            // The first 16 bytes must spell the marker; the NULs that pad it to 16 are dropped
+            // before the comparison.
+            if (Encoding.ASCII.GetString(stream_4K, 0, 16).TrimEnd('\0') != "TalteZaPrjMrk")
             {
                 return info_PrjMarkError;
             }

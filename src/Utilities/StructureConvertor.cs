@@ -23,27 +23,25 @@ namespace Utilities
 		}
 
 		/// <summary>
-		/// Writes the layout of structure into buf at startIndex and returns its size.
+		/// Writes the layout of structure into buf at startIndex and returns its size. Bytes that
+		/// the layout leaves unset (padding of short arrays and strings, null arrays) are zero.
 		/// </summary>
 		public static int ToBytes (object structure, byte[] buf, int startIndex)
 		{
-			int size = Marshal.SizeOf (structure);
-			if (buf.Length - startIndex < size) {
-				throw new ArgumentOutOfRangeException (nameof (startIndex));
-			}
-			GCHandle handle = GCHandle.Alloc (buf, GCHandleType.Pinned);
-			try {
-				Marshal.StructureToPtr (structure, handle.AddrOfPinnedObject () + startIndex, false);
-			} finally {
-				handle.Free ();
-			}
-			return size;
+			byte[] bytes = ToBytes (structure);
+			Array.Copy (bytes, 0, buf, startIndex, bytes.Length);
+			return bytes.Length;
 		}
 
 		public static byte[] ToBytes (object structure)
 		{
 			byte[] buf = new byte[Marshal.SizeOf (structure)];
-			ToBytes (structure, buf, 0);
+			GCHandle handle = GCHandle.Alloc (buf, GCHandleType.Pinned);
+			try {
+				Marshal.StructureToPtr (structure, handle.AddrOfPinnedObject (), false);
+			} finally {
+				handle.Free ();
+			}
 			return buf;
 		}
 	}

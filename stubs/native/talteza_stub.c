@@ -28,6 +28,7 @@ int SendMessage(void *hwnd, int msg, unsigned int wparam, void *lparam) { return
 /* The "item list" is the path itself, converted from UTF-16 to UTF-8. */
 void *ILCreateFromPathW(const uint16_t *path)
 {
+    if (!path) return NULL;
     size_t len = 0;
     while (path[len]) len++;
     char *out = malloc(len * 3 + 1), *p = out;

@@ -307,9 +307,9 @@ namespace ZenlaRel.Project
                 }
                 byte[] buf = File.ReadAllBytes(prjFilePath);
 
-                // The first 16 bytes must be the ASCII mark; a file shorter than 16 bytes throws
-                // and is reported through the catch.
-                if (Encoding.ASCII.GetString(buf, 0, 16) != PrjHeader.PrjFileMark)
+                // The first 16 bytes must be the ASCII mark, padded with NULs; a file shorter than
+                // 16 bytes throws and is reported through the catch.
+                if (Encoding.ASCII.GetString(buf, 0, 16).TrimEnd('\0') != PrjHeader.PrjFileMark)
                 {
                     return info_PrjMarkError;
                 }
