@@ -78,7 +78,7 @@ namespace KtDevice
             var devicePath = PortPath + ".dev";
             File.Delete(PortPath);
             File.Delete(devicePath);
-            _Socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={PortPath} pty,raw,echo=0,link={devicePath}") { UseShellExecute = false });
+            _Socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={PortPath} pty,raw,echo=0,link={devicePath}") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
             for (int i = 0; i < 100 && !(File.Exists(PortPath) && File.Exists(devicePath)); i++)
             {
                 Thread.Sleep(50);
