@@ -70,6 +70,10 @@ namespace ZenlaRel
 
         private FileRecord _Record;
         private UartIsp _Isp;
+        /// <summary>
+        /// Why the loaded record cannot be programmed; null when it can.
+        /// </summary>
+        private string _LoadError = Basic.info_FileInvalid;
 
         private void OnIspReport(ProtocolReport type, string info) => Report?.Invoke(type, info);
         private void OnIspProgress(int value) => Progress?.Invoke(value);
@@ -88,26 +92,22 @@ namespace ZenlaRel
         /// </summary>
         public string LoadRecord(FileRecord record)
         {
-            _Record = null;
             if (_Isp != null)
             {
                 _Isp.Report -= OnIspReport;
                 _Isp.Progress -= OnIspProgress;
                 _Isp.ProgressSet -= OnIspProgressSet;
             }
+            _Record = record;
             _Isp = record.ChipProfile?.UartIsp;
-            if (record.ChipProfile == null)
+            _LoadError = record.ChipProfile == null ? Basic.info_FileInvalid : _Isp == null ? Basic.info_NotImplemented : null;
+            if (_LoadError != null)
             {
-                return Basic.info_FileInvalid;
-            }
-            if (_Isp == null)
-            {
-                return Basic.info_NotImplemented;
+                return _LoadError;
             }
             _Isp.Report += OnIspReport;
             _Isp.Progress += OnIspProgress;
             _Isp.ProgressSet += OnIspProgressSet;
-            _Record = record;
             _Isp.PartNumber = record.PartNumberString;
             _Isp.Baudrate = record.Baudrate;
             _Isp.ShakehandTimeout = record.ShakehandTime;
@@ -119,9 +119,9 @@ namespace ZenlaRel
 
         private string Start(DeviceProperties port, UartIspType ispType, byte[] data, BootMode bootMode)
         {
-            if (_Record == null)
+            if (_LoadError != null)
             {
-                return Basic.info_FileInvalid;
+                return _LoadError;
             }
             if (port == null)
             {
@@ -136,12 +136,12 @@ namespace ZenlaRel
 
         public string Burn(DeviceProperties port)
         {
-            return Start(port, UartIspType.Program, _Record?.FinalData, BootMode.Normal);
+            return _LoadError ?? Start(port, UartIspType.Program, _Record.FinalData, BootMode.Normal);
         }
 
         public string Erase(DeviceProperties port, bool autoReset, int shakehandTime)
         {
-            if (_Isp != null)
+            if (_LoadError == null)
             {
                 _Isp.RstOnFinish = autoReset;
                 _Isp.ShakehandTimeout = shakehandTime;

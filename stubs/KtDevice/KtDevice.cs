@@ -4,7 +4,8 @@
 // protocol: commands are a letter and its CRC32 ('h' handshake, 'a' ID, 'v' boot loader version,
 // 'p' parameters, 'o' power on, 's' start, 't' stop, 'r' reset, 'g' read), data frames are
 // 'i', size, erase code, 24-bit address, data, CRC32. ACK 0x78, NACK 0x87 + error code, 0xA5 when
-// a frame is programmed.
+// a frame is programmed. Like a chip that is powered up again, it takes a new handshake after a
+// reset or after IdleMs without a command.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -17,7 +18,8 @@ namespace KtDevice
     public class KtDevice : IDisposable
     {
         public const string ProgrammerPnpId = @"USB\VID_1A86&PID_55D4\KTPROG";
-        const byte ACK = 0x78, NACK = 0x87, Programmed = 0xA5, CrcError = 1, InvalidPara = 3;
+        protected const byte ACK = 0x78, NACK = 0x87, Programmed = 0xA5, CrcError = 1, RamFull = 2, InvalidPara = 3;
+        const int IdleMs = 300;
 
         public string PortPath { get; }
         public string PartNumber { get; set; } = "0210S02 ";
@@ -34,13 +36,13 @@ namespace KtDevice
         public byte[] Flash { get; private set; }
         public int Baudrate { get; private set; }
         public bool BootUnlock { get; private set; }
-        public List<char> Received { get; } = new List<char>();
 
         Process _Socat;
         FileStream _Stream;
         string _Announce;
         readonly List<byte> _Rx = new List<byte>();
         bool _Handshaken;
+        DateTime _LastCommand;
 
         public KtDevice(string portPath)
         {
@@ -136,7 +138,7 @@ namespace KtDevice
             }
         }
 
-        void Send(params byte[] data)
+        protected void Send(params byte[] data)
         {
             _Stream.Write(data, 0, data.Length);
             _Stream.Flush();
@@ -190,8 +192,15 @@ namespace KtDevice
                 Send(NACK, CrcError);
                 return true;
             }
-            Received.Add(cmd);
+            if (cmd == 'h' && _Handshaken && (DateTime.Now - _LastCommand).TotalMilliseconds > IdleMs)
+            {
+                _Handshaken = false;
+            }
             Handle(cmd, frame);
+            if (cmd != 'h')
+            {
+                _LastCommand = DateTime.Now;
+            }
             return true;
         }
 
@@ -203,6 +212,7 @@ namespace KtDevice
                     if (!_Handshaken)
                     {
                         _Handshaken = true;
+                        _LastCommand = DateTime.Now;
                         Send(ACK);
                     }
                     break;
@@ -263,19 +273,33 @@ namespace KtDevice
         }
 
         /// <summary>
-        /// Erases the block that the frame's erase code names around its address, then writes.
+        /// A data frame: ACK, erase and write, then 0xA5.
         /// </summary>
-        void Program(byte[] frame)
+        protected virtual void Program(byte[] frame)
         {
-            int size = frame[1] | (frame[2] & 0x1F) << 8;
-            int erase = frame[2] >> 5;
-            int address = frame[3] | frame[4] << 8 | frame[5] << 16;
-            if (address + size > Flash.Length)
+            if (!Fits(frame))
             {
                 Send(NACK, InvalidPara);
                 return;
             }
             Send(ACK);
+            Write(frame);
+            Send(Programmed);
+        }
+
+        protected bool Fits(byte[] frame)
+        {
+            return (frame[3] | frame[4] << 8 | frame[5] << 16) + (frame[1] | (frame[2] & 0x1F) << 8) <= Flash.Length;
+        }
+
+        /// <summary>
+        /// Erases the block that the frame's erase code names around its address, then writes.
+        /// </summary>
+        protected void Write(byte[] frame)
+        {
+            int size = frame[1] | (frame[2] & 0x1F) << 8;
+            int erase = frame[2] >> 5;
+            int address = frame[3] | frame[4] << 8 | frame[5] << 16;
             int eraseSize = erase == 1 ? 0x1000 : erase == 2 ? 0x8000 : erase == 3 ? 0x10000 : erase == 4 ? Flash.Length : 0;
             int eraseStart = eraseSize == 0 ? 0 : address & ~(eraseSize - 1);
             for (int i = eraseStart; i < eraseStart + eraseSize && i < Flash.Length; i++)
@@ -283,7 +307,6 @@ namespace KtDevice
                 Flash[i] = 0xFF;
             }
             Array.Copy(frame, 6, Flash, address, size);
-            Send(Programmed);
         }
 
         /// <summary>

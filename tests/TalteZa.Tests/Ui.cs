@@ -106,23 +106,49 @@ namespace TalteZa.Tests
         }
 
         /// <summary>
-        /// Clicks the button with this text in the next dialog that shows one.
+        /// Clicks, in the next dialogs that show them one after the other, the buttons with these
+        /// texts.
         /// </summary>
-        public static void Answer(string buttonText)
+        public static void Answer(params string[] buttonTexts)
         {
+            int next = 0;
+            Form answered = null;
             OnTick(() =>
             {
+                if (answered != null && answered.Visible)
+                {
+                    return false;
+                }
                 foreach (Form form in Application.OpenForms)
                 {
-                    var button = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == buttonText);
-                    if (button != null)
+                    var button = form.Controls.OfType<Button>().FirstOrDefault(b => b.Visible && b.Text.Replace("&", "") == buttonTexts[next]);
+                    if (button != null && form.Visible)
                     {
+                        answered = form;
                         button.PerformClick();
-                        return true;
+                        return ++next == buttonTexts.Length;
                     }
                 }
                 return false;
             });
+        }
+
+        /// <summary>
+        /// Ends every dialog still open after ms, so that a test that goes wrong cannot hang.
+        /// </summary>
+        public static IDisposable CloseDialogsAfter(int ms)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = ms };
+            timer.Tick += (sender, e) =>
+            {
+                timer.Stop();
+                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                {
+                    form.DialogResult = DialogResult.Abort;
+                }
+            };
+            timer.Start();
+            return timer;
         }
 
         /// <summary>

@@ -47,7 +47,8 @@ namespace TalteZa.Tests
                 Form.Dispose();
             }
             // The program has one window for its life; the next test's window must not share the
-            // port monitor's subscribers with this one.
+            // port monitor's subscribers, nor the chip sessions' listeners, with this one.
+            Part<ZenlaRel.ChipIsp>("_ChipIsp").LoadRecord(new ZenlaRel.Project.FileRecord());
             foreach (var name in new[] { "PortInit", "PortChanged" })
             {
                 typeof(Utilities.SerialPortMonitor).GetField(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
