@@ -18,6 +18,7 @@ namespace KtDevice
     public class KtDevice : IDisposable
     {
         public const string ProgrammerPnpId = @"USB\VID_1A86&PID_55D4\KTPROG";
+        public const string ProgrammerPartNumber = "KTPROG01";
         protected const byte ACK = 0x78, NACK = 0x87, Programmed = 0xA5, CrcError = 1, RamFull = 2, InvalidPara = 3;
         const int IdleMs = 300;
 
@@ -326,7 +327,7 @@ namespace KtDevice
                     case "--capacity": device.CapacityCode = Convert.ToInt32(args[++i], 16); break;
                     case "--dump": device.DumpPath = args[++i]; break;
                     case "--silent": device.Silent = true; break;
-                    case "--programmer": device.Programmer = true; break;
+                    case "--programmer": device.Programmer = true; device.PartNumber = ProgrammerPartNumber; device.CapacityCode = 0x16; break;
                 }
             }
             device.Start(boot);

@@ -100,6 +100,22 @@ namespace ZenlaRel.Protocol
             return pkt;
         }
 
+        /// <summary>
+        /// Read: 'g', 24-bit address and 16-bit length (little-endian), CRC32.
+        /// </summary>
+        public static byte[] ReadPkt(int address, int length)
+        {
+            var pkt = new byte[10];
+            pkt[0] = (byte)'g';
+            pkt[1] = (byte)address;
+            pkt[2] = (byte)(address >> 8);
+            pkt[3] = (byte)(address >> 16);
+            pkt[4] = (byte)length;
+            pkt[5] = (byte)(length >> 8);
+            ByteConvertor.GetBytesTo(Basic.CRC32(pkt, 0, 6), pkt, 6);
+            return pkt;
+        }
+
         public static int GetMaxSize(FlashCapacity capacity)
         {
             return 0x10000 << (byte)capacity;
