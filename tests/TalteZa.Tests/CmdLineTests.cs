@@ -11,7 +11,10 @@ namespace TalteZa.Tests
     {
         readonly string _Dir = TestImages.TempDir();
 
-        static bool Run(out string output, params string[] args)
+        /// <summary>
+        /// Runs a typed command; output is what it printed.
+        /// </summary>
+        internal static bool Run(out string output, params string[] args)
         {
             var writer = new StringWriter();
             var old = Console.Out;

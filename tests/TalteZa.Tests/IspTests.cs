@@ -22,10 +22,7 @@ namespace TalteZa.Tests
 
         static IspTests()
         {
-            var english = new TextResource();
-            english.AddLanguage(Properties.Resources.en_US);
-            english.Language = "en-US";
-            Protocol.ReloadStaticText(english);
+            Protocol.ReloadStaticText(TestImages.English);
         }
 
         public void Dispose()
@@ -56,10 +53,7 @@ namespace TalteZa.Tests
             Assert.Null(record.LoadFile(TestImages.Write(_Dir, "image.bin", data)));
             record.ShakehandTime = 2000;
             var isp = new ChipIsp();
-            var english = new TextResource();
-            english.AddLanguage(Properties.Resources.en_US);
-            english.Language = "en-US";
-            isp.ReloadText(english);
+            isp.ReloadText(TestImages.English);
             var reports = new List<string>();
             isp.Report += (type, info) => { lock (reports) reports.Add($"{type}: {info}"); };
             Assert.Null(isp.LoadRecord(record));
@@ -74,20 +68,8 @@ namespace TalteZa.Tests
         {
             var device = Device();
             var path = TestImages.Write(_Dir, "app.bin", App);
-            var output = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(output);
-            bool result;
-            try
-            {
-                result = CmdLine.CmdRun(new[] { "Burn", path, device.PortPath, "921600", "2000" });
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.True(result, output.ToString());
-            Assert.Contains("Success", output.ToString());
+            Assert.True(CmdLineTests.Run(out var output, "Burn", path, device.PortPath, "921600", "2000"), output);
+            Assert.Contains("Success", output);
             Assert.Equal(App, device.Flash.Skip(UartIsp.AppOffset).Take(5000));
             Assert.Equal("KT_slv1b_boot_v2", Encoding.ASCII.GetString(device.Flash, 0, 16));
             Assert.Equal(921600, device.Baudrate);
@@ -101,18 +83,8 @@ namespace TalteZa.Tests
             var silent = Device(new KtDevice.KtDevice(Path.Combine(_Dir, "ttySilent")) { Silent = true });
             Func<string[], string> run = args =>
             {
-                var output = new StringWriter();
-                var console = Console.Out;
-                Console.SetOut(output);
-                try
-                {
-                    Assert.False(CmdLine.CmdRun(args));
-                }
-                finally
-                {
-                    Console.SetOut(console);
-                }
-                return output.ToString();
+                Assert.False(CmdLineTests.Run(out var output, args));
+                return output;
             };
             Assert.Contains("/dev/ttyNone not found !", run(new[] { "Burn", path, "/dev/ttyNone", "115200", "2000" }));
             Assert.Contains("CheckError", run(new[] { "Burn", path, other.PortPath, "115200", "2000" }));

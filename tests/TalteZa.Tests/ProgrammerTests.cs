@@ -69,10 +69,7 @@ namespace TalteZa.Tests
                     Thread.Sleep(100);
                 }
                 var isp = new ProgrammerIsp();
-                var english = new TextResource();
-                english.AddLanguage(Properties.Resources.en_US);
-                english.Language = "en-US";
-                isp.ReloadText(english);
+                isp.ReloadText(TestImages.English);
                 var reports = new List<string>();
                 isp.Report += (type, info) => { lock (reports) reports.Add($"{type}: {info}"); };
                 Assert.True(isp.ReadProjectInfo(Name(device), out var data), string.Join("|", reports));

@@ -24,6 +24,20 @@ namespace TalteZa.Tests
             return data;
         }
 
+        /// <summary>
+        /// The program's English texts.
+        /// </summary>
+        public static Utilities.TextResource English
+        {
+            get
+            {
+                var english = new Utilities.TextResource();
+                english.AddLanguage(Properties.Resources.en_US);
+                english.Language = "en-US";
+                return english;
+            }
+        }
+
         public static string TempDir()
         {
             var dir = Path.Combine(Path.GetTempPath(), "talteza-test-" + Guid.NewGuid().ToString("N"));

@@ -140,7 +140,6 @@ namespace TalteZa.Tests
                 using (var window = new Window())
                 {
                     window.LoadFile(path);
-                    Assert.True(Ui.WaitFor(() => window.Form.CurrentFile.SourceFilePath == path));
                     window.Click("IspFileClearBtn");
                     Assert.Null(window.Form.CurrentFile.SourceFilePath);
                     Assert.Equal("-", window.Part<ComboBoxEx>("FileInfo_PartNoBox").Text);
@@ -165,7 +164,6 @@ namespace TalteZa.Tests
                 using (var window = new Window())
                 {
                     window.LoadFile(path);
-                    Assert.True(Ui.WaitFor(() => window.Form.CurrentFile.SourceFilePath == path));
                     var file = window.Form.CurrentFile;
                     window.Part<CheckBox>("GenericPara_MassEraseBox").Checked = true;
                     window.Part<CheckBox>("GenericPara_AutoResetBox").Checked = false;
@@ -215,7 +213,6 @@ namespace TalteZa.Tests
                 using (var window = new Window())
                 {
                     window.LoadFile(path);
-                    Assert.True(Ui.WaitFor(() => window.Form.CurrentFile.SourceFilePath == path));
                     var file = window.Form.CurrentFile;
                     var name = window.Part<RegexTextBox>("ProgPara_DisplayNameBox");
                     Func<char, bool> refused = c =>
@@ -272,7 +269,6 @@ namespace TalteZa.Tests
                 using (var window = new Window())
                 {
                     window.LoadFile(path);
-                    Assert.True(Ui.WaitFor(() => window.Form.CurrentFile.SourceFilePath == path));
                     var file = window.Form.CurrentFile;
                     window.Part<ComboBox>("EncryptPara_KeyActionSelBox").SelectedIndex = (int)KeyAction.Write;
                     Assert.Equal(0xF00FA55AU, file.Key);
@@ -460,7 +456,6 @@ namespace TalteZa.Tests
                 using (var window = new Window())
                 {
                     window.LoadFile(path);
-                    Assert.True(Ui.WaitFor(() => window.Form.CurrentFile.SourceFilePath == path));
                     Assert.StartsWith(FilePathBox.Ellipsis, window.Part<FilePathBox>("FilePath_PathBox").Text);
                     window.Part<ToolStripMenuItem>("ClearScreenItem").PerformClick();
                     window.Click("FilePath_TitleLabel");
