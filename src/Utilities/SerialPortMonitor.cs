@@ -7,8 +7,8 @@ using System.Threading;
 namespace Utilities
 {
 	/// <summary>
-	/// Polls WMI for serial ports. The events are raised through the synchronization context of
-	/// the thread that called Start, so a form's handlers run on its UI thread.
+	/// Polls WMI for serial ports. The events are raised on the thread that called Start (changes
+	/// through its synchronization context), so a form's handlers run on its UI thread.
 	/// </summary>
 	public static class SerialPortMonitor
 	{
@@ -34,13 +34,25 @@ namespace Utilities
 			return list;
 		}
 
+		/// <summary>
+		/// Queries once and raises PortInit on the caller's thread, then polls for changes.
+		/// </summary>
 		public static void Start (int periodMs)
 		{
+			List<DeviceProperties> found;
+			try {
+				found = WMI_QuerySerialPortProperties ();
+			} catch (Exception) {
+				found = null;
+			}
 			lock (_Lock) {
 				_Context = SynchronizationContext.Current ?? new SynchronizationContext ();
-				_Ports = null;
+				_Ports = found;
 				_Timer?.Dispose ();
-				_Timer = new Timer (Poll, null, 0, periodMs);
+				_Timer = new Timer (Poll, null, periodMs, periodMs);
+			}
+			if (found != null) {
+				PortInit?.Invoke (found);
 			}
 		}
 

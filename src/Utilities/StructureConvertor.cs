@@ -11,9 +11,6 @@ namespace Utilities
 	{
 		public static T ToStructure<T> (this byte[] buf, int startIndex = 0)
 		{
-			if (buf.Length - startIndex < Marshal.SizeOf (typeof (T))) {
-				throw new ArgumentOutOfRangeException (nameof (startIndex));
-			}
 			GCHandle handle = GCHandle.Alloc (buf, GCHandleType.Pinned);
 			try {
 				return (T)Marshal.PtrToStructure (handle.AddrOfPinnedObject () + startIndex, typeof (T));

@@ -38,8 +38,6 @@ namespace System.Management
             _Objects = objects;
         }
 
-        public int Count => _Objects.Count;
-
         public IEnumerator GetEnumerator() => _Objects.GetEnumerator();
 
         public void Dispose()

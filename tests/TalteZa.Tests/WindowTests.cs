@@ -151,6 +151,11 @@ namespace TalteZa.Tests
                     Assert.Equal("EmptyFile", file.DisplayName);
                     Assert.True(file.OnlyProgramKey);
                     Assert.Equal("0211LC02", window.Part<ComboBoxEx>("FileInfo_PartNoBox").Text);
+
+                    // The family without a profile ("-" after the first) clears the file.
+                    window.Part<ComboBoxEx>("FileInfo_PartNoBox").SelectedIndex = 1 + (int)IspList.HID;
+                    Assert.Equal(IspList.Unknown, window.Form.CurrentFile.IspIndex);
+                    Assert.Equal("-", window.Part<ComboBoxEx>("FileInfo_PartNoBox").Text);
                 }
             });
         }
@@ -389,6 +394,19 @@ namespace TalteZa.Tests
                     window.Click("PrjEditCollapseBtn");
                     Assert.Contains(MainForm.info_ProjectSavedCanceled, window.Log);
                     Assert.Equal(OperatingMode.SerialPort, window.Form.Mode);
+                }
+
+                // Given as argument while a chip's port is listed, the project stays open.
+                using (var device = new KtDevice.KtDevice(Path.Combine(_Dir, "ttyPrj")))
+                {
+                    device.Start();
+                    using (var window = new Window(saved))
+                    {
+                        Assert.True(Ui.WaitFor(() => window.Project.FileCount == 3));
+                        Assert.True(Ui.WaitFor(() => window.Part<ComPortBox>("ComPortBox").Items.Count > 0));
+                        Assert.Equal(OperatingMode.ProjectEdit, window.Form.Mode);
+                        Assert.Equal(3, window.Project.FileCount);
+                    }
                 }
             });
         }

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -16,17 +17,31 @@ namespace TalteZa.Controls
             DataSource = _Ports;
         }
 
+        private bool _Inserting;
+
         /// <summary>
-        /// Puts the port first; select makes it the selection, which raises SelectedIndexChanged.
+        /// Puts the port first; select makes it the selection and raises SelectedIndexChanged once,
+        /// otherwise the selection stays as it was.
         /// </summary>
         public void ListAddTop(string portName, bool select)
         {
+            string selected = SelectedValue as string;
+            _Inserting = true;
             _Ports.Remove(portName);
             _Ports.Insert(0, portName);
+            SelectedIndex = select ? 0 : _Ports.IndexOf(selected);
+            _Inserting = false;
             if (select)
             {
-                SelectedIndex = -1;
-                SelectedIndex = 0;
+                OnSelectedIndexChanged(EventArgs.Empty);
+            }
+        }
+
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            if (!_Inserting)
+            {
+                base.OnSelectedIndexChanged(e);
             }
         }
 

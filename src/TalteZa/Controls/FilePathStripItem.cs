@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace TalteZa.Controls
 {
     /// <summary>
-    /// A history entry: shows its path shortened to maxWidthPixel, the whole path as tool tip.
+    /// A history entry: shows its path shortened to maxWidthPixel.
     /// </summary>
     public class FilePathStripItem : ToolStripMenuItem
     {
@@ -18,7 +18,6 @@ namespace TalteZa.Controls
             : base(FilePathBox.ShortPath(filePath, graphics, font, maxWidthPixel))
         {
             FilePath = filePath;
-            ToolTipText = filePath;
         }
     }
 }

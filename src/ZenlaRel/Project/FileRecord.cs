@@ -432,7 +432,7 @@ namespace ZenlaRel.Project
         /// <param name="ispIndex"></param>
         public virtual void LoadEmpty(IspList ispIndex)
         {
-            if (ispIndex == IspList.Unknown)
+            if (ispIndex == IspList.Unknown || ChipIsp.GetChipProfile(ispIndex) == null)
             {
                 ClearFile();
                 return;
