@@ -12,7 +12,7 @@ namespace Extensions
 
 		public static void Fill<T> (this T[] array, T value, int startIndex, int count)
 		{
-			for (int i = startIndex; i < count; i++) {
+			for (int i = startIndex; i < startIndex + count; i++) {
 				array [i] = value;
 			}
 		}

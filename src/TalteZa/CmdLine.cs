@@ -311,9 +311,8 @@ namespace TalteZa
             var shakehand = args[4];
 
             var propList = Utilities.SerialPortMonitor.WMI_QuerySerialPortProperties();
-            // The port is chosen by substring match on the WMI device name. The first matching
-            // entry wins.
-            var comDevice = propList.Find(item => item.Name.Contains(comX));
+            // The port is the WMI entry whose port name (DeviceID, e.g. "COM3") equals the argument.
+            var comDevice = propList.Find(item => item.PortName == comX);
 
             if (comDevice == null)
             {

@@ -623,14 +623,15 @@ namespace TalteZa
         /// <summary>
         /// SendMessage()辅助函数，主要用于发送比较大的字符串
         /// </summary>
-        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        [StructLayout(LayoutKind.Sequential)]
         private struct COPYDATASTRUCT_String
         {
             public COPYDATASTRUCT_String(ulong cbdata, string data)
             {
                 dwData = new System.IntPtr((long)cbdata);
                 lpData = data;
-                cbData = data.Length;
+                // Bytes of the ANSI string with its terminating NUL; a null path (no file given) sends none.
+                cbData = data == null ? 0 : System.Text.Encoding.Default.GetByteCount(data) + 1;
             }
             public System.IntPtr dwData;
             public int cbData;

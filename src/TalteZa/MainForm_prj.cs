@@ -114,6 +114,9 @@ namespace TalteZa
                 var itemCount = selectList.Count;
                 // The index is cleared and the data source detached before rebinding, so the combo
                 // box rebuilds its items from the new list instead of keeping a stale selection.
+                // The list may have shrunk since it was bound (removed files), so the binding is
+                // reset first; its position then never points past the end.
+                mStartSource.ResetBindings(false);
                 prjEdit_StartSelBox.SelectedIndex = -1;
                 prjEdit_StartSelBox.DataSource = null;
                 mStartSource.DataSource = selectList;
@@ -224,7 +227,7 @@ namespace TalteZa
             set
             {
                 _SelectedIndex = value;
-                if (_SelectedIndex >= 0 && _SelectedIndex < TagListItems.Count)
+                if (TagListItems != null && _SelectedIndex >= 0 && _SelectedIndex < TagListItems.Count)
                 {
                     var item = TagListItems[value];
                     if (!item.Selected)
@@ -299,7 +302,7 @@ namespace TalteZa
             {
                 return info_CrcError;
             }
-            PrjHead = stream_4K.ToStructure<PrjHeader>();
+            var head = stream_4K.ToStructure<PrjHeader>();
 
             var fileRecords = new List<FileRecord>();
 
@@ -309,7 +312,7 @@ namespace TalteZa
                 TagListItems.Clear();
             }
 
-            var recordAddrList = PrjHead.RecordAddress;
+            var recordAddrList = head.RecordAddress;
             // Record addresses are read in order and the first 0 or -1 ends the list, so files
             // after an empty slot are ignored.
             for (int i = 0; i < 8; ++i)
@@ -342,6 +345,7 @@ namespace TalteZa
             // new list with an old index.
             SelectedIndex = -1;
 
+            PrjHead = head;
             FileRecords = fileRecords;
             ProjectData = stream_4K;
             Start_SelectList.Clear();
@@ -545,8 +549,8 @@ namespace TalteZa
         }
 
         /// <summary>
-        /// Appends one file, or replaces the file with the same path and selects it. The result of
-        /// Replace is not checked, so the duplicate message is reported even if replacing fails.
+        /// Appends one file, or replaces the file with the same path and selects it; a failed
+        /// replace is reported as a failure.
         /// </summary>
         public LoadResult AddLast(string filePath)
         {
@@ -564,7 +568,11 @@ namespace TalteZa
             var existsIndex = FindFileByPath(filePath);
             if (existsIndex != -1)
             {
-                Replace(existsIndex, newFile);
+                error = Replace(existsIndex, newFile);
+                if (error != null)
+                {
+                    return new LoadResult(error, true);
+                }
                 if (TagListItems != null)
                 {
                     TagListItems[existsIndex].Selected = true;
@@ -939,6 +947,7 @@ namespace TalteZa
                     if (baudrateIndex == -1)
                     {
                         _Baudrate = list_baudrate[0].Value;
+                        _BaudrateList_SelectedIndex = 0;
                     }
                     else
                     {

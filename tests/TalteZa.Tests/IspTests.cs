@@ -86,7 +86,9 @@ namespace TalteZa.Tests
                 Assert.False(CmdLineTests.Run(out var output, args));
                 return output;
             };
-            Assert.Contains("/dev/ttyNone not found !", run(new[] { "Burn", path, "/dev/ttyNone", "115200", "2000" }));
+            // A port is named whole: the start of another port's name is no port.
+            var prefix = other.PortPath.Substring(0, other.PortPath.Length - 1);
+            Assert.Contains(prefix + " not found !", run(new[] { "Burn", path, prefix, "115200", "2000" }));
             Assert.Contains("CheckError", run(new[] { "Burn", path, other.PortPath, "115200", "2000" }));
             Assert.Contains("TimeOut", run(new[] { "Burn", path, silent.PortPath, "115200", "300" }));
             Assert.All(other.Flash.Skip(UartIsp.AppOffset), b => Assert.Equal(0xFF, b));

@@ -46,6 +46,11 @@ namespace TalteZa.Tests
 
             var big = TestImages.Write(_Dir, "big.bin", TestImages.Image(TestImages.KT021xS_Mark, "0210S02 ", 4 * 1024 * 1024 - 4096));
             Assert.Equal(Basic.info_CapacityFull, project.AddLast(big).Message);
+
+            // A project without a list view takes files too.
+            var bare = new UiProject(true);
+            Assert.False(bare.AddLast(paths[0]).IsFailed);
+            Assert.Equal(0, bare.SelectedIndex);
         }
 
         [Fact]
@@ -116,6 +121,13 @@ namespace TalteZa.Tests
             file.ShakehandTime = 5000;
             Assert.Equal(3, file.ShakehandTime_SelectedIndex);
             Assert.Throws<ArgumentException>(() => file.ShakehandTime = 1234);
+
+            // A chip whose list lacks the rate takes, and selects, its first one.
+            Assert.Null(file.LoadFile(Images(1)[0]));
+            file.Baudrate = 921600;
+            Assert.Null(file.LoadFile(TestImages.Write(_Dir, "k.bin", TestImages.Image("KTM_TT_V3_flash_", "KT1201B ", 300))));
+            Assert.Equal(0, file.BaudrateList_SelectedIndex);
+            Assert.Equal(file.BaudrateList[0].Value, file.Baudrate);
         }
 
         [Fact]

@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using Xunit;
 using ZenlaRel.Protocol;
 
@@ -29,6 +31,28 @@ namespace TalteZa.Tests
             Assert.Equal(BootErase.Sector, sectors[0].Erase);
             Assert.Equal(new[] { 0xA000, 0xB000, 0xC000, 0xD000, 0xE000, 0xF000, 0x10000 }, sectors.Skip(1).Take(7).Select(p => p.Addr));
             Assert.Equal(BootErase.Block32, sectors[7].Erase);
+        }
+
+        [Fact]
+        public void DataPacker_ErasesBeforeWriting_ForAnyPacketSize_AndMassErasesFromAnyOffset()
+        {
+            // 240-byte packets never start on a 4 KB boundary by themselves.
+            var big = TestImages.Image(TestImages.KT021xS_Mark, "0210S02 ", 0x10000);
+            var erased = new bool[0x80000];
+            foreach (var packet in new DataPacker(240, false) { BinOffset = 0x8000 }.DoPack(big, FlashCapacity.KB512))
+            {
+                int size = Math.Min(ProtocolBase.GetEraseSize(packet.Erase), erased.Length);
+                for (int i = size == 0 ? 0 : packet.Addr & -size, end = i + size; i < end; i++)
+                {
+                    erased[i] = true;
+                }
+                Assert.True(Enumerable.Range(packet.Addr, packet.DataSize).All(i => erased[i]), $"0x{packet.Addr:X} written before it was erased");
+            }
+
+            // Off a 4 KB boundary, erasing starts at the next one and still ends with the flash.
+            var task = Task.Run(() => new DataPacker { MassErase = true, BinOffset = 0x8100 }.DoPack(big, FlashCapacity.KB512).Last(p => p.Erase != BootErase.None));
+            Assert.True(task.Wait(10000));
+            Assert.Equal(0x80000, task.Result.Addr + ProtocolBase.GetEraseSize(task.Result.Erase));
         }
 
         [Fact]

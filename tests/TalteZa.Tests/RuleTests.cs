@@ -1,4 +1,5 @@
 using System.Text;
+using Extensions;
 using Utilities;
 using Xunit;
 using ZenlaRel;
@@ -62,6 +63,19 @@ namespace TalteZa.Tests
 
             bytes[40] ^= 1;
             Assert.False(PrjHeader.CrcCheck(bytes, 0));
+
+            // The same header written further into a buffer.
+            var buf = new byte[PrjHeader.StructureSize + 100];
+            header.ToBytes(buf, 100);
+            Assert.True(PrjHeader.CrcCheck(buf, 100));
+        }
+
+        [Fact]
+        public void ArrayFill_FillsCountItemsFromTheStartIndex()
+        {
+            var array = new int[8];
+            array.Fill(7, 3, 2);
+            Assert.Equal(new[] { 0, 0, 0, 7, 7, 0, 0, 0 }, array);
         }
     }
 }

@@ -349,6 +349,13 @@ namespace TalteZa.Tests
                     window.Part<ComboBox>("PrjEdit_StartSelBox").SelectedIndex = 3;
                     Assert.Equal(3, project.Start_Select);
                     Assert.Equal(7, window.Part<ComboBox>("PrjEdit_StartSelBox").Items.Count);
+
+                    while (project.FileCount > 0)
+                    {
+                        project.SelectedIndex = 0;
+                        window.Click("PrjEdit_RemoveBtn");
+                    }
+                    Assert.Equal("Project(0/8)*", window.Part<TabPage>("PrjList_ProjectTabPage").Text);
                 }
             });
         }

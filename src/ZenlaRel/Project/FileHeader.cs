@@ -72,8 +72,9 @@ namespace ZenlaRel.Project
         public UInt32 HeaderCrc32 { get; private set; }                                   //= Crc32( GetBytes(this), sizeof(Crc32),Size-sizeof(Crc32)) )
 
         /// <summary>
-        /// The MarshalAs sizes fix the serialized layout; the setters below check the same limits
-        /// so a value is never cut short without notice.
+        /// The MarshalAs sizes fix the serialized layout, one char of each string going to its
+        /// terminating NUL; the setters below check those limits so a value is never cut short
+        /// without notice.
         /// </summary>
         [MarshalAsAttribute( UnmanagedType.ByValTStr, SizeConst = 20 )]
         string _DateTimeString;
@@ -147,7 +148,7 @@ namespace ZenlaRel.Project
                 if ( _DisplayName == value ) return;
                 // Null and empty both count as length 0 and are stored as given.
                 int length = string.IsNullOrEmpty( value ) ? 0 : value.Length;
-                if ( length > 15 ) throw new ArgumentOutOfRangeException( string.Format( Basic.info_StringTooLong, length, 15 ) );
+                if ( length > 14 ) throw new ArgumentOutOfRangeException( string.Format( Basic.info_StringTooLong, length, 14 ) );
                 _DisplayName = value;
             }
         }
@@ -162,7 +163,7 @@ namespace ZenlaRel.Project
             {
                 if ( _DateTimeString == value ) return;
                 int length = string.IsNullOrEmpty( value ) ? 0 : value.Length;
-                if ( length > 20 ) throw new ArgumentOutOfRangeException( string.Format( Basic.info_StringTooLong, length, 20 ) );
+                if ( length > 19 ) throw new ArgumentOutOfRangeException( string.Format( Basic.info_StringTooLong, length, 19 ) );
                 _DateTimeString = value;
             }
         }
@@ -177,7 +178,7 @@ namespace ZenlaRel.Project
             {
                 if ( _SourceFilePath == value ) return;
                 int length = string.IsNullOrEmpty( value ) ? 0 : value.Length;
-                if ( length > 260 ) throw new ArgumentOutOfRangeException( string.Format( Basic.info_StringTooLong, length, 260 ) );
+                if ( length > 259 ) throw new ArgumentOutOfRangeException( string.Format( Basic.info_StringTooLong, length, 259 ) );
                 _SourceFilePath = value;
             }
         }

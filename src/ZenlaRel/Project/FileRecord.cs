@@ -248,11 +248,10 @@ namespace ZenlaRel.Project
             get => base.KT021xPlug;
             set
             {
-                if (base.KT021xPlug == value) return;
-                // When the chip lacks support the value is forced to false, which can still differ
-                // from the current value and trigger the side effects below.
+                // When the chip lacks support the value is forced to false before it is compared.
                 if (!KT021xPlugSupported)
                     value = false;
+                if (base.KT021xPlug == value) return;
                 base.KT021xPlug = value;
 
                 OnParameterChanged(ParameterFlags.KT021xPlug);

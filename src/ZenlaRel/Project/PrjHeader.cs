@@ -132,7 +132,7 @@ namespace ZenlaRel.Project
             int crcIndex = bytesLen - CrcTailSize;
             uint crc32 = Basic.CRC32(buf, start_index, crcIndex);
             HeadCrc32 = crc32;
-            ByteConvertor.GetBytesTo(crc32, buf, crcIndex);
+            ByteConvertor.GetBytesTo(crc32, buf, start_index + crcIndex);
             return bytesLen;
         }
         public byte[] ToBytes()
@@ -153,11 +153,9 @@ namespace ZenlaRel.Project
         /// <returns></returns>
         public static bool CrcCheck(byte[] buf, int start_index)
         {
-            // The CRC value is read at crcIndex without adding start_index, so this matches only
-            // when start_index is 0.
             int crcIndex = StructureSize - CrcTailSize;
             uint crc32 = Basic.CRC32(buf, start_index, crcIndex);
-            return System.BitConverter.ToUInt32(buf, crcIndex) == crc32;
+            return System.BitConverter.ToUInt32(buf, start_index + crcIndex) == crc32;
         }
 
         /// <summary>
@@ -167,6 +165,6 @@ namespace ZenlaRel.Project
         /// <summary>
         /// 默认的文件头标识
         /// </summary>
-        protected static readonly char[] DefaultFileMark = "TalteZaPrjMrk".ToCharArray();// 16字节
+        protected static readonly char[] DefaultFileMark = "TalteZaPrjMrk\0\0\0".ToCharArray();// 16字节
     }
 }

@@ -261,9 +261,7 @@ namespace ZenlaRel.Project
                 record.ClearReferences();
                 UsedSize -= record.FileSize;
                 FileRecords.RemoveAt(index);
-                // Removing the last file leaves nothing to save, so the project is not marked
-                // dirty in that case.
-                NeedSave = FileCount != 0;
+                NeedSave = true;
                 return null;
             }
             catch (Exception ex)
@@ -319,14 +317,14 @@ namespace ZenlaRel.Project
                     return info_CrcError;
                 }
 
-                // PrjHead is replaced before the records are checked, so a later failure still
-                // leaves the loaded header in place while FileRecords keeps the old list.
-                PrjHead = StructureConvertor.ToStructure<PrjHeader>(buf, 0);
+                // The loaded header replaces PrjHead only with its records, so a failure keeps both
+                // as they were.
+                PrjHeader newPrjHead = StructureConvertor.ToStructure<PrjHeader>(buf, 0);
                 List<FileRecord> newFileList = new List<FileRecord>();
                 // Starts at 4096 because UsedSize counts the header section plus every file's
                 // size.
                 int sum = PrjHeadSectionSize;
-                foreach (int start_index in PrjHead.RecordAddress)
+                foreach (int start_index in newPrjHead.RecordAddress)
                 {
                     // Addresses are filled in order, so the first -1 or 0 ends the list; 0 can
                     // never be a record because the project header sits there.
@@ -357,10 +355,11 @@ namespace ZenlaRel.Project
                 // UsedSize comes from the just-loaded header, so this ties the stored total to the
                 // records actually found, e.g. two files of 1000 and 2000 bytes need UsedSize
                 // 7096.
-                if (UsedSize != sum)
+                if (newPrjHead.UsedSize != sum)
                 {
                     return Basic.info_FileInvalid;
                 }
+                PrjHead = newPrjHead;
                 FileRecords = newFileList;
                 ProjectData = buf;
                 return null;

@@ -670,13 +670,13 @@ namespace ZenlaRel.Protocol
         
         protected virtual void WaitSetParaACK_Handler(byte data)
         {
-            // The first byte is ACK (0x78) or NACK (0x87). After a NACK, the next byte is the
-            // error code.
+            // The first byte is ACK (0x78) or NACK (0x87); any other byte is ignored and the
+            // timeout keeps running. After a NACK, the next byte is the error code.
             if (RxCounter == 0)
             {
-                MainTimer.Stop();
                 if (data == 0x78)
                 {
+                    MainTimer.Stop();
                     CurrentState = WaitPowerOnACK;
                     SendBytesReq(ProtocolBase.PowerOnPkt);
                     return;

@@ -83,14 +83,22 @@ namespace ZenlaRel.Protocol
             }
             else
             {
-                eraseLeftSize -= sectorSize;
-                nextEraseStart = BinOffset + sectorSize;
+                // An offset off a 4 KB boundary gets no first erase; erasing starts at the first
+                // boundary that the first packet has not reached.
+                nextEraseStart = sectorSize != 0 ? BinOffset + sectorSize : (BinOffset + pktSize + 0xFFF) & ~0xFFF;
+                eraseLeftSize -= nextEraseStart - BinOffset;
             }
 
             while (totalSize > 0)
             {
                 pktSize = totalSize > MaxPktSize ? MaxPktSize : totalSize;
                 int curAddr = dataIndex + BinOffset;
+                // A packet that would run past the next unerased boundary ends on it, so that the
+                // following packet starts there.
+                if (curAddr < nextEraseStart && curAddr + pktSize > nextEraseStart)
+                {
+                    pktSize = nextEraseStart - curAddr;
+                }
                 BootErase erase;
                 // Erases are issued only when a packet starts exactly on the next unerased
                 // boundary. With 1024-byte packets and 4 KB sectors, every fourth packet carries
