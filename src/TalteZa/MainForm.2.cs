@@ -630,7 +630,8 @@ namespace TalteZa
             {
                 dwData = new System.IntPtr((long)cbdata);
                 lpData = data;
-                // Bytes of the ANSI string with its terminating NUL; a null path (no file given) sends none.
+                // Bytes of the ANSI string with its terminating NUL; a null path (no file given)
+                // sends none.
                 cbData = data == null ? 0 : System.Text.Encoding.Default.GetByteCount(data) + 1;
             }
             public System.IntPtr dwData;
