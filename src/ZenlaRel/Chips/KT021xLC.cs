@@ -63,15 +63,15 @@ namespace ZenlaRel.Chips
             // The capacity check comes before the part-number check, as in KT021xS.
             if ( FinalData != null && id.CapacitySize < FinalData.Length ) return Basic.info_CapacityFull;
 
-            var bbb = id.PartNumber;
+            var chipPartNumber = id.PartNumber;
             bool result;
             switch ( IspType )
             {
             case UartIspType.Program:
-                if ( Basic.FilterMatch( bbb, PN_Filter ) )
+                if ( Basic.FilterMatch( chipPartNumber, PN_Filter ) )
                 {
                     // Programming needs the filter itself or the exact part number from the file.
-                    if ( bbb == PN_Filter || bbb == PartNumber )
+                    if ( chipPartNumber == PN_Filter || chipPartNumber == PartNumber )
                         result = true;
                     else
                         result = false;
@@ -82,7 +82,7 @@ namespace ZenlaRel.Chips
             case UartIspType.Erase:
             case UartIspType.ReadInfo:
             case UartIspType.BootRestore:
-                result = Basic.FilterMatch( bbb, PN_Filter );
+                result = Basic.FilterMatch( chipPartNumber, PN_Filter );
                 break;
             default:
                 result = false;
@@ -93,7 +93,7 @@ namespace ZenlaRel.Chips
             if ( BinHaveBoot && ChipBootVer > BinBootVer ) return string.Format( info_ChipBootNew, ChipBootVer.ToString(), BinBootVer.ToString() );
 
             // Boot restore writes the chip's part number into FinalData bytes 16-23.
-            if ( IspType == UartIspType.BootRestore ) Array.Copy( System.Text.Encoding.ASCII.GetBytes( bbb ), 0, FinalData, 16, 8 );
+            if ( IspType == UartIspType.BootRestore ) Array.Copy( System.Text.Encoding.ASCII.GetBytes( chipPartNumber ), 0, FinalData, 16, 8 );
             return null;
         }
 

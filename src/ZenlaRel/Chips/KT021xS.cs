@@ -67,16 +67,16 @@ namespace ZenlaRel.Chips
             // the chip's capacity.
             if ( FinalData != null && id.CapacitySize < FinalData.Length ) return Basic.info_CapacityFull;
 
-            var bbb = id.PartNumber;
+            var chipPartNumber = id.PartNumber;
             bool result;
             switch ( IspType )
             {
             case UartIspType.Program:
-                if ( Basic.FilterMatch( bbb, PN_Filter ) )
+                if ( Basic.FilterMatch( chipPartNumber, PN_Filter ) )
                 {
                     // For programming, the chip's part number must equal either the generic filter
                     // or this file's own part number.
-                    if ( bbb == PN_Filter || bbb == PartNumber )
+                    if ( chipPartNumber == PN_Filter || chipPartNumber == PartNumber )
                         result = true;
                     else
                         result = false;
@@ -89,7 +89,7 @@ namespace ZenlaRel.Chips
             case UartIspType.BootRestore:
                 // Erase, read-info and boot-restore accept any part number that matches the
                 // filter.
-                result = Basic.FilterMatch( bbb, PN_Filter );
+                result = Basic.FilterMatch( chipPartNumber, PN_Filter );
                 break;
             default:
                 result = false;
@@ -103,7 +103,7 @@ namespace ZenlaRel.Chips
 
             // For boot restore, the chip's 8-character part number is copied into FinalData at
             // bytes 16-23, so FinalData must be non-null and at least 24 bytes long.
-            if ( IspType == UartIspType.BootRestore ) Array.Copy( System.Text.Encoding.ASCII.GetBytes( bbb ), 0, FinalData, 16, 8 );
+            if ( IspType == UartIspType.BootRestore ) Array.Copy( System.Text.Encoding.ASCII.GetBytes( chipPartNumber ), 0, FinalData, 16, 8 );
             return null;
         }
 

@@ -41,9 +41,9 @@ namespace ZenlaRel.Chips
             // The file mark must match exactly; the part number is then checked by prefix.
             if ( fileMark != ChipMark ) return false;
 
-            foreach ( var iii in PartNos )
+            foreach ( var prefix in PartNos )
             {
-                if ( Basic.FilterMatch( pn, 0, iii ) ) return true;
+                if ( Basic.FilterMatch( pn, 0, prefix ) ) return true;
             }
             return false;
         }

@@ -28,9 +28,9 @@ namespace ZenlaRel.Protocol
         {
         }
 
-        public DataPacker(int dataSize, bool massErase)
+        public DataPacker(int maxPktSize, bool massErase)
         {
-            MaxPktSize = dataSize;
+            MaxPktSize = maxPktSize;
             MassErase = massErase;
         }
         
@@ -73,10 +73,10 @@ namespace ZenlaRel.Protocol
             totalSize -= pktSize;
 
             int nextEraseStart;
-            int sectorSize = ProtocolBase.GetEraseSize(firstErase);
+            int eraseSize = ProtocolBase.GetEraseSize(firstErase);
             // If the first erase covers everything left, no further erase boundary is tracked; -1
             // never matches an address.
-            if (sectorSize > eraseLeftSize)
+            if (eraseSize > eraseLeftSize)
             {
                 eraseLeftSize = 0;
                 nextEraseStart = -1;
@@ -85,7 +85,7 @@ namespace ZenlaRel.Protocol
             {
                 // An offset off a 4 KB boundary gets no first erase; erasing starts at the first
                 // boundary that the first packet has not reached.
-                nextEraseStart = sectorSize != 0 ? BinOffset + sectorSize : (BinOffset + pktSize + 0xFFF) & ~0xFFF;
+                nextEraseStart = eraseSize != 0 ? BinOffset + eraseSize : (BinOffset + pktSize + 0xFFF) & ~0xFFF;
                 eraseLeftSize -= nextEraseStart - BinOffset;
             }
 
@@ -110,9 +110,9 @@ namespace ZenlaRel.Protocol
                 else
                 {
                     erase = EraseSelect(curAddr, totalSize, Capacity);
-                    sectorSize = ProtocolBase.GetEraseSize(erase);
-                    eraseLeftSize -= sectorSize;
-                    nextEraseStart += sectorSize;
+                    eraseSize = ProtocolBase.GetEraseSize(erase);
+                    eraseLeftSize -= eraseSize;
+                    nextEraseStart += eraseSize;
                 }
 
                 packetList.AddLast(new Packet(totalStream, dataIndex, pktSize, erase, BinOffset));
@@ -125,14 +125,13 @@ namespace ZenlaRel.Protocol
                 var erase = EraseSelect(nextEraseStart, eraseLeftSize, Capacity);
                 packetList.AddLast(new Packet(null, nextEraseStart, 0, erase, 0));
 
-                sectorSize = ProtocolBase.GetEraseSize(erase);
-                nextEraseStart += sectorSize;
-                eraseLeftSize -= sectorSize;
+                eraseSize = ProtocolBase.GetEraseSize(erase);
+                nextEraseStart += eraseSize;
+                eraseLeftSize -= eraseSize;
             }
             if (isFile)
             {
-                var pac = new Packet(totalStream, 0, FileMarkSize, BootErase.None, BinOffset);
-                packetList.AddLast(pac);
+                packetList.AddLast(new Packet(totalStream, 0, FileMarkSize, BootErase.None, BinOffset));
             }
             return packetList;
         }

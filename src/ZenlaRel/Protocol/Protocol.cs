@@ -397,8 +397,7 @@ namespace ZenlaRel.Protocol
 
         protected virtual void OnBurnTimeOut()
         {
-            string info = info_OperationTimeout + string.Format(info_ProgramTimeout, BurnNode.Value.Addr);
-            OnError(ProtocolReport.TimeOut, info);
+            OnError(ProtocolReport.TimeOut, info_OperationTimeout + string.Format(info_ProgramTimeout, BurnNode.Value.Addr));
         }
 
         protected void ResetTimeout(ProtocolState state)
@@ -412,8 +411,7 @@ namespace ZenlaRel.Protocol
         /// </summary>
         protected void ResetBurnTimeout()
         {
-            var erase = BurnNode.Value.Erase;
-            BurnTimer.Change(ProtocolBase.BurnTimeOutTable[(byte)erase], -1);
+            BurnTimer.Change(ProtocolBase.BurnTimeOutTable[(byte)BurnNode.Value.Erase], -1);
         }
 
         /// <summary>
@@ -422,9 +420,9 @@ namespace ZenlaRel.Protocol
         /// </summary>
         protected override void DataReceived(byte[] data)
         {
-            foreach (var i in data)
+            foreach (var b in data)
             {
-                _CurrentState.DataHandler(i);
+                _CurrentState.DataHandler(b);
             }
         }
 
@@ -484,11 +482,11 @@ namespace ZenlaRel.Protocol
                 // No retry while the chip has reported RAM full; a timeout then is fatal.
                 if (action != TimeoutAction.None && !WaitRAMFull)
                 {
-                    int t = ++TxRetryCounter;
+                    int retryCount = ++TxRetryCounter;
                     // SendNext treats the first timeout as an ACK that was lost and moves to the
                     // next packet. If no packet is left it just returns, with the timer not
                     // rearmed.
-                    if (action == TimeoutAction.SendNext && t == 1)
+                    if (action == TimeoutAction.SendNext && retryCount == 1)
                     {
                         if (NextPacket(ref MainNode))
                         {
@@ -500,7 +498,7 @@ namespace ZenlaRel.Protocol
 
                     // At most TxRetryThreshold timeouts are tolerated per packet; the counter is
                     // cleared on each ACK.
-                    if (t <= TxRetryThreshold)
+                    if (retryCount <= TxRetryThreshold)
                     {
                         SendCurrentPkt();
                         ResetTimeout(WaitTxACK);
