@@ -87,7 +87,7 @@ namespace ZenlaRel.Project
         public virtual IspList IspIndex { get; protected set; } = IspList.Unknown;
         public virtual int FileStartAddress { get; set; } = -1;
         public virtual int FileSize { get; protected set; } = -1;
-        public virtual UInt32 FileCrc32 { get; protected set; } = 0;
+        public virtual UInt32 FileCrc32 { get; protected set; } = DefaultCRC32;
         public virtual int ShakehandTime { get; set; } = 500;                                       //In ms, bootrom wait for usb connection;
 
         #region the updating related fields, required write-back.
@@ -102,7 +102,7 @@ namespace ZenlaRel.Project
         protected int _Baudrate = 115200;
         public UInt32 Key { get; set; } = DefaultKey;
 
-        [MarshalAsAttribute( UnmanagedType.ByValArray, SizeConst = 32 )]
+        [MarshalAsAttribute( UnmanagedType.ByValArray, SizeConst = ConfigData_Length )]
         protected byte[] ConfigData;
 
         #endregion
@@ -198,10 +198,10 @@ namespace ZenlaRel.Project
             // len are dropped.
             ulong mask = ( ( 1UL << len ) - 1UL ) << pos;
 
-            ulong aaa = _ParaVector;
-            aaa &= ~mask;
-            aaa |= ( val << pos ) & mask;
-            _ParaVector = aaa;
+            ulong vector = _ParaVector;
+            vector &= ~mask;
+            vector |= ( val << pos ) & mask;
+            _ParaVector = vector;
         }
 
         public virtual bool Beep { get { return Convert.ToBoolean( ReadParaBits( 0, 1 ) ); } set { SetParaBits( Convert.ToUInt64( value ), 0, 1 ); } }
@@ -301,42 +301,42 @@ namespace ZenlaRel.Project
         /// <summary>
         /// 用于更改flash中文件头的情况
         /// </summary>
-        /// <param name="detail"></param>
-        protected virtual void LoadFrom( FileHeader detail )
+        /// <param name="source"></param>
+        protected virtual void LoadFrom( FileHeader source )
         {
             // Copy goes through the virtual property setters, so a derived type's overrides run
             // here.
-            Copy( detail, this );
+            Copy( source, this );
 
             //因为UsbLoader总是设置LeftCount为零，故此处单独处理。
             //只能更改单包文件，多包更新需要重新复读。
             if ( InvalidMark != FileValidMark ) LeftCount = 0;
         }
 
-        public static void Copy( FileHeader obj_src, FileHeader obj_des )
+        public static void Copy( FileHeader source, FileHeader destination )
         {
-            obj_des.InvalidMark = obj_src.InvalidMark;
-            obj_des._DateTimeString = obj_src._DateTimeString;
-            obj_des._SourceFilePath = obj_src._SourceFilePath;
-            obj_des._DisplayName = obj_src._DisplayName;
-            obj_des._ParaVector = obj_src._ParaVector;
-            obj_des._Baudrate = obj_src._Baudrate;
-            obj_des.IspIndex = obj_src.IspIndex;
+            destination.InvalidMark = source.InvalidMark;
+            destination._DateTimeString = source._DateTimeString;
+            destination._SourceFilePath = source._SourceFilePath;
+            destination._DisplayName = source._DisplayName;
+            destination._ParaVector = source._ParaVector;
+            destination._Baudrate = source._Baudrate;
+            destination.IspIndex = source.IspIndex;
             // The same char array is shared, not cloned, so a later in-place edit shows through
             // both headers.
-            obj_des.PartNumber = obj_src.PartNumber;             //Need Clone
+            destination.PartNumber = source.PartNumber;             //Need Clone
 
-            obj_des.HeaderCrc32 = obj_src.HeaderCrc32;
-            obj_des.FileStartAddress = obj_src.FileStartAddress;
-            obj_des.FileSize = obj_src.FileSize;
-            obj_des.FileCrc32 = obj_src.FileCrc32;
-            obj_des.ShakehandTime = obj_src.ShakehandTime;
-            obj_des.LeftCount = obj_src.LeftCount;              //Need Clone
-            obj_des.MaxCount = obj_src.MaxCount;
-            obj_des.Key = obj_src.Key;
+            destination.HeaderCrc32 = source.HeaderCrc32;
+            destination.FileStartAddress = source.FileStartAddress;
+            destination.FileSize = source.FileSize;
+            destination.FileCrc32 = source.FileCrc32;
+            destination.ShakehandTime = source.ShakehandTime;
+            destination.LeftCount = source.LeftCount;              //Need Clone
+            destination.MaxCount = source.MaxCount;
+            destination.Key = source.Key;
 
             // ConfigData is cloned so the two headers do not share one buffer.
-            obj_des.ConfigData = obj_src.ConfigData.NullableClone();  //Need Clone
+            destination.ConfigData = source.ConfigData.NullableClone();  //Need Clone
         }
     }
 }

@@ -374,11 +374,11 @@ namespace ZenlaRel.Project
         /// <summary>
         /// 创建一个包含文件数据的记录
         /// </summary>
-        /// <param name="baseObj"></param>
+        /// <param name="header"></param>
         /// <param name="data"></param>
-        public FileRecord(FileHeader baseObj, byte[] data)
+        public FileRecord(FileHeader header, byte[] data)
         {
-            LoadFrom(baseObj);
+            LoadFrom(header);
             Data = data;
         }
 
@@ -439,7 +439,6 @@ namespace ZenlaRel.Project
 
             IspIndex = ispIndex;
             ChipProfile chipProfile = ChipProfile;
-            string dispPn = chipProfile.DisplayPartNo;
             // The part number is always eight characters; a filter longer than eight makes
             // Array.Copy throw.
             char[] pn = new char[8];

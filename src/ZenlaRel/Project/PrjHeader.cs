@@ -49,11 +49,11 @@ namespace ZenlaRel.Project
         /// <summary>
         /// 大型版本索引
         /// </summary>
-        public int MajorVersion = 1;
+        public int MajorVersion = DefaultMajorVersion;
         /// <summary>
         /// 小版本索引（功能添加后变化，如Bug修复）
         /// </summary>
-        public int MinorVersion = 1;
+        public int MinorVersion = DefaultMinorVersion;
         /// <summary>
         /// Fixed marker in the binary layout; its position shifts everything after it, so it must
         /// stay where it is.

@@ -398,9 +398,8 @@ namespace ZenlaRel.Project
 
                 int startAddress = PrjHeadSectionSize;
                 FileHeader virtualHeader = new FileHeader();
-                FileRecord header;
+                FileRecord record;
                 int fileSize;
-                uint fileSizeU;
                 // File headers start at 512; offset 0 is kept for the project header written last.
                 int headerIndex = PrjHeader.Align;
 
@@ -408,21 +407,20 @@ namespace ZenlaRel.Project
                 int i = 0;
                 for (count = FileRecords.Count; i < count; i++)
                 {
-                    header = FileRecords[i];
-                    header.FileStartAddress = startAddress;
+                    record = FileRecords[i];
+                    record.FileStartAddress = startAddress;
 
-                    FileHeader.Copy(header, virtualHeader);
+                    FileHeader.Copy(record, virtualHeader);
                     virtualHeader.ToBytes(buf, headerIndex);
 
                     PrjHead.RecordAddress[i] = headerIndex;
                     // Each file header slot is 448 bytes apart, so the eighth begins at 512 + 7 *
                     // 448 = 3648, still inside the 4096 header section.
-                    headerIndex += 448;
+                    headerIndex += FileHeader.Align;
 
-                    fileSize = header.Data.Length;
-                    Array.Copy(header.Data, 0, buf, startAddress, fileSize);
-                    fileSizeU = (uint)fileSize;
-                    startAddress += (int)fileSizeU;
+                    fileSize = record.Data.Length;
+                    Array.Copy(record.Data, 0, buf, startAddress, fileSize);
+                    startAddress += fileSize;
                 }
                 for (; i < PrjHeader.FileMaxCount; i++)
                 {
