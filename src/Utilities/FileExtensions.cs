@@ -19,15 +19,15 @@ namespace Utilities
 		/// </summary>
 		public static void OpenInExplorer (this string fileFullPath)
 		{
-			IntPtr hIl = ILCreateFromPathW (fileFullPath);
-			if (hIl == IntPtr.Zero) {
+			IntPtr pidl = ILCreateFromPathW (fileFullPath);
+			if (pidl == IntPtr.Zero) {
 				throw new ArgumentNullException ("ILCreateFromPathW: return null");
 			}
 
 			try {
-				Marshal.ThrowExceptionForHR (SHOpenFolderAndSelectItems (hIl, 0, IntPtr.Zero, 0));
+				Marshal.ThrowExceptionForHR (SHOpenFolderAndSelectItems (pidl, 0, IntPtr.Zero, 0));
 			} finally {
-				ILFree (hIl);
+				ILFree (pidl);
 			}
 		}
 	}

@@ -90,10 +90,10 @@ namespace Utilities
 		/// <summary>
 		/// The port of that name as last polled, or null.
 		/// </summary>
-		public static DeviceProperties GetPortProperties (string portName)
+		public static DeviceProperties GetPortProperties (string name)
 		{
 			lock (_Lock) {
-				return _Ports?.Find (p => p.Name == portName);
+				return _Ports?.Find (p => p.Name == name);
 			}
 		}
 

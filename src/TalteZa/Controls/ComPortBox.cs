@@ -23,12 +23,12 @@ namespace TalteZa.Controls
         /// Puts the port first; select makes it the selection and raises SelectedIndexChanged once,
         /// otherwise the selection stays as it was.
         /// </summary>
-        public void ListAddTop(string portName, bool select)
+        public void ListAddTop(string name, bool select)
         {
             string selected = SelectedValue as string;
             _Inserting = true;
-            _Ports.Remove(portName);
-            _Ports.Insert(0, portName);
+            _Ports.Remove(name);
+            _Ports.Insert(0, name);
             SelectedIndex = select ? 0 : _Ports.IndexOf(selected);
             _Inserting = false;
             if (select)
@@ -45,9 +45,9 @@ namespace TalteZa.Controls
             }
         }
 
-        public void ListRemove(string portName)
+        public void ListRemove(string name)
         {
-            _Ports.Remove(portName);
+            _Ports.Remove(name);
         }
     }
 }
