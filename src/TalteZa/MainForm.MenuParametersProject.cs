@@ -4,6 +4,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using ZenlaRel;
+using ZenlaRel.Project;
 using ZenlaRel.Protocol;
 using TalteZa.Controls;
 using TalteZa.Properties;
@@ -66,15 +67,15 @@ namespace TalteZa
         {
             // The file filter follows the current mode, so the dialog offers serial-port image
             // types or project types.
-            LoadFileDlg.Filter = (int)Mode == (int)OperatingMode.SerialPort ? str_PortModeFileFilter : str_PrjModeFileFilter;
+            LoadFileDlg.Filter = Mode == OperatingMode.SerialPort ? str_PortModeFileFilter : str_PrjModeFileFilter;
             LoadFileDlg.FilterIndex = 0;
             if (LoadFileDlg.ShowDialog() != DialogResult.OK)
                 return;
-            var FilePath = LoadFileDlg.FileName;
+            var filePath = LoadFileDlg.FileName;
             // A file is added to the history only after it loads, so failed paths never enter the
             // list.
-            if (LoadFile(FilePath))
-                HistoryFileList_Add(FilePath);
+            if (LoadFile(filePath))
+                HistoryFileList_Add(filePath);
         }
 
         /// <summary>
@@ -108,26 +109,25 @@ namespace TalteZa
             }
             #endregion
 
-            int maxListCount = 8;
             // When all 8 slots are full, the last file entry (the oldest, index 7) is dropped
             // before the new one goes in at 0.
-            if (listCount == maxListCount)
+            if (listCount == HistoryFileList_MaxItemsCount)
             {
-                listItems.RemoveAt(maxListCount - 1);
+                listItems.RemoveAt(HistoryFileList_MaxItemsCount - 1);
             }
             item = new FilePathStripItem
                 (filePath, mHistoryFileListGraphic, Font, HistoryFileList_MaxWidthPixel);
             listItems.Insert(0, item);
             // Insert shifts every entry down by one, so the stored Index values are renumbered
             // here.
-            HistoryFileList_Sort();
+            HistoryFileList_UpdateIndex();
         }
 
         /// <summary>
         /// Writes each file entry's position into its Index. HistoryFileList_SetTop removes items
         /// by that Index, so this must run after every insert or removal.
         /// </summary>
-        private void HistoryFileList_Sort()
+        private void HistoryFileList_UpdateIndex()
         {
             var listItems = HistoryFileList.Items;
             int listCount = listItems.Count - mDefaultHistoryListItem.Length;
@@ -139,10 +139,10 @@ namespace TalteZa
         {
             var ctlHistoryFileList = HistoryFileList;
             // This relies on item.Index matching the item's real position, which
-            // HistoryFileList_Sort keeps up to date.
+            // HistoryFileList_UpdateIndex keeps up to date.
             ctlHistoryFileList.Items.RemoveAt(item.Index);
             ctlHistoryFileList.Items.Insert(0, item);
-            HistoryFileList_Sort();
+            HistoryFileList_UpdateIndex();
         }
 
         /// <summary>
@@ -180,10 +180,9 @@ namespace TalteZa
         /// </summary>
         private void HistoryFileList_Closing(object sender, ToolStripDropDownClosingEventArgs e)
         {
-            var ctlMenu = MainMenu;
             // The mouse position is converted to MainMenu coordinates because the menu item's
             // Bounds are relative to the menu.
-            var point = ctlMenu.PointToClient(Control.MousePosition);
+            var point = MainMenu.PointToClient(Control.MousePosition);
             if (e.CloseReason == ToolStripDropDownCloseReason.AppClicked)
             {
                 if (MenuItem_HistoryFile.Bounds.Contains(point))
@@ -362,7 +361,7 @@ namespace TalteZa
                 {
                     // More than 8 hex digits overflows a UInt32 and goes to the catch.
                     var val = Convert.ToUInt32(text, 16);
-                    if (val != 0 && val != 0xFFFFFFFF)
+                    if (val != 0 && val != FileHeader.DefaultKey)
                     {
                         _CurFile.Key = val;
                         return;
@@ -452,15 +451,15 @@ namespace TalteZa
                         break;
                     case ParaCtrlIndex.CountDownCheckBox:
                         {
-                            var check = (sender as CheckBox).Checked;
+                            var isChecked = (sender as CheckBox).Checked;
                             var ctlCountDown = ProgPara_CountDownInputBox;
-                            ctlCountDown.Enabled = check;
-                            if (!check)
+                            ctlCountDown.Enabled = isChecked;
+                            if (!isChecked)
                             {
                                 // -1 marks the count-down as off; SetProgPara reads any value at
                                 // or below 0 the same way and shows 999999.
                                 _CurFile.MaxCount = -1;
-                                ctlCountDown.Text = "999999";
+                                ctlCountDown.Text = FileHeader.info_CountDownMax;
                             }
                             else
                             {
@@ -500,7 +499,7 @@ namespace TalteZa
                             EncryptPara_KeyInputBox.Enabled = false;
                             EncryptPara_KeyInputBox.Text = info_DefaultKeyText;
                             EncryptPara_ExportFileBtn.Enabled = false;
-                            _CurFile.Key = 0xFFFFFFFF;
+                            _CurFile.Key = FileHeader.DefaultKey;
                         }
                         break;
                     case ParaCtrlIndex.ExportBinBtn:
@@ -555,20 +554,20 @@ namespace TalteZa
 
                 var ctlXtal = GenericPara_Xtal24576Btn;
                 {
-                    var ltos = iPara.ChipProfile?.XtalLabelOverride;
+                    var xtalLabelOverride = iPara.ChipProfile?.XtalLabelOverride;
                     // A profile label override replaces the two crystal choices with a fixed label
                     // and locks the checkbox.
-                    if (ltos != null)
+                    if (xtalLabelOverride != null)
                     {
                         ctlXtal.Checked = false;
-                        ctlXtal.Text = ltos;
+                        ctlXtal.Text = xtalLabelOverride;
                         ctlXtal.Enabled = false;
                     }
                     else
                     {
-                        var _24p576 = iPara.Xtal24576;
-                        ctlXtal.Checked = _24p576;
-                        ctlXtal.Text = _24p576 ? info_24p576MHz : info_24MHz;
+                        var xtal24576 = iPara.Xtal24576;
+                        ctlXtal.Checked = xtal24576;
+                        ctlXtal.Text = xtal24576 ? info_24p576MHz : info_24MHz;
                         ctlXtal.Enabled = iPara.XtalChangeSupport;
                     }
                 }
@@ -577,10 +576,10 @@ namespace TalteZa
                 // The data source is detached first so that a new list replaces the old one in the
                 // control.
                 ctlBaudrate.DataSource = null;
-                var ltsBaudrate = iPara.BaudrateList;
-                if (ltsBaudrate != null)
+                var baudrateList = iPara.BaudrateList;
+                if (baudrateList != null)
                 {
-                    mBaudrateSource.DataSource = ltsBaudrate;
+                    mBaudrateSource.DataSource = baudrateList;
                     ctlBaudrate.DataSource = mBaudrateSource;
                     ctlBaudrate.DisplayMember = nameof(ValueString<int>.Display);
                     ctlBaudrate.ValueMember = nameof(ValueString<int>.Value);
@@ -603,7 +602,7 @@ namespace TalteZa
                 if (maxCount > 0)
                     countdown = maxCount;
                 else
-                    countdown = 999999;
+                    countdown = FileHeader.CountDownMax;
                 var useMaxCount = maxCount > 0;
 
                 ProgParaLayout.Enabled = iPara.ProgEnabled;
@@ -763,16 +762,16 @@ namespace TalteZa
 
             //Save File
             _Project.PrjFilePath = dlgFilePath;
-            var isSaved = _Project.Save();
+            var saveError = _Project.Save();
             //Update UI
-            if (isSaved == null)
+            if (saveError == null)
             {
                 Report(ReportType.Success, info_SaveDone + Path.GetFileName(dlgFilePath));
                 SetPrjCtrls(_Project, PrjEditElement.ProjectTitle | PrjEditElement.ProjectPath);
             }
             else
-                Report(ReportType.Fail, isSaved);
-            return isSaved == null;
+                Report(ReportType.Fail, saveError);
+            return saveError == null;
         }
 
         private void PrjEdit_UpDownBtn_Click(object sender, EventArgs e)
@@ -800,10 +799,10 @@ namespace TalteZa
             if (ExportBinDlg.ShowDialog() != DialogResult.OK)
                 return;
             var newPath = ExportBinDlg.FileName;
-            var exported = uiFile.ExportFile(newPath);
-            if (exported != null)
+            var exportError = uiFile.ExportFile(newPath);
+            if (exportError != null)
             {
-                Report(ReportType.Fail, exported);
+                Report(ReportType.Fail, exportError);
                 return;
             }
             Report(ReportType.Success, info_ExportDone + Path.GetFileName(newPath));
@@ -840,7 +839,7 @@ namespace TalteZa
             SetPrjCtrls(_Project, PrjEditElement.EditBar | PrjEditElement.ProjectTitle);
             CurrentFile = _Project.SelectedFile;
             // A project holds at most 8 files; the add button is turned off at that count.
-            PrjEdit_AddBtn.Enabled = _Project.FileCount < 8;
+            PrjEdit_AddBtn.Enabled = _Project.FileCount < PrjHeader.FileMaxCount;
         }
 
         private void PrjEdit_AddBtn_Click(object sender, EventArgs e)
@@ -865,10 +864,10 @@ namespace TalteZa
             var selectedItems = ctlListView.SelectedItems;
             // Editing needs exactly one selected file. No selection or several selected files
             // means index -1 and UiFile.Empty.
-            var finalFileSelected = selectedItems.Count == 1;
+            var singleFileSelected = selectedItems.Count == 1;
             int newIndex;
             UiFile selectedFile;
-            if (finalFileSelected)
+            if (singleFileSelected)
             {
                 var selectedItem = selectedItems[0];
                 newIndex = selectedItem.Index;
@@ -883,11 +882,11 @@ namespace TalteZa
             _Project.SelectedIndex = newIndex;
 
             //编辑控件更新
-            PrjEdit_RemoveBtn.Enabled = finalFileSelected;
-            PrjEdit_ExportBtn.Enabled = finalFileSelected;
-            PrjEdit_UpBtn.Enabled = finalFileSelected && newIndex > 0;
+            PrjEdit_RemoveBtn.Enabled = singleFileSelected;
+            PrjEdit_ExportBtn.Enabled = singleFileSelected;
+            PrjEdit_UpBtn.Enabled = singleFileSelected && newIndex > 0;
             // Up is not possible on the first row and Down is not possible on the last.
-            PrjEdit_DownBtn.Enabled = finalFileSelected && (newIndex + 1) < ctlListView.Items.Count;
+            PrjEdit_DownBtn.Enabled = singleFileSelected && (newIndex + 1) < ctlListView.Items.Count;
 
             //右方文件信息
             CurrentFile = selectedFile;
