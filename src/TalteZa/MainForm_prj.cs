@@ -159,7 +159,7 @@ namespace TalteZa
                 var title = string.Format(tabP.Tag as string, uiPrj.FileCount);
                 if (uiPrj.NeedSave)
                 {
-                    title += "*";
+                    title += UnsaveMark;
                 }
                 tabP.Text = title;
             }
@@ -293,7 +293,7 @@ namespace TalteZa
             }
             // The first 16 bytes must spell the marker; the NULs that pad it to 16 are dropped
             // before the comparison.
-            if (Encoding.ASCII.GetString(stream_4K, 0, 16).TrimEnd('\0') != "TalteZaPrjMrk")
+            if (Encoding.ASCII.GetString(stream_4K, 0, 16).TrimEnd('\0') != PrjHeader.PrjFileMark)
             {
                 return info_PrjMarkError;
             }
@@ -306,8 +306,8 @@ namespace TalteZa
 
             var fileRecords = new List<FileRecord>();
 
-            var existTag = TagListItems != null;
-            if (existTag)
+            var hasListItems = TagListItems != null;
+            if (hasListItems)
             {
                 TagListItems.Clear();
             }
@@ -315,7 +315,7 @@ namespace TalteZa
             var recordAddrList = head.RecordAddress;
             // Record addresses are read in order and the first 0 or -1 ends the list, so files
             // after an empty slot are ignored.
-            for (int i = 0; i < 8; ++i)
+            for (int i = 0; i < PrjHeader.FileMaxCount; ++i)
             {
                 int address = recordAddrList[i];
                 if (address == 0 || address == -1)
@@ -336,7 +336,7 @@ namespace TalteZa
                 fileRecords.Add(record);
 
                 var item = record.CreateListViewItem(i, true);
-                if (existTag)
+                if (hasListItems)
                 {
                     TagListItems.Add(item);
                 }
@@ -350,7 +350,7 @@ namespace TalteZa
             ProjectData = stream_4K;
             Start_SelectList.Clear();
             Start_SelectList_AddItems(fileRecords.Count);
-            if (existTag)
+            if (hasListItems)
             {
                 SetListViewLines(TagListItems, 0);
             }
@@ -411,16 +411,16 @@ namespace TalteZa
         /// </summary>
         public List<LoadResult> Insert(string[] filePaths)
         {
-            var rst = new List<LoadResult>();
+            var results = new List<LoadResult>();
             string error;
             int curIndex = SelectedIndex;
             UiFile uiFile;
             ListViewItem item = null;
             foreach (var filePath in filePaths)
             {
-                if (FileCount >= 8)
+                if (FileCount >= PrjHeader.FileMaxCount)
                 {
-                    rst.Add(new LoadResult(Basic.info_FileIgnored + filePath, false));
+                    results.Add(new LoadResult(Basic.info_FileIgnored + filePath, false));
                     continue;
                 }
 
@@ -428,7 +428,7 @@ namespace TalteZa
                 error = uiFile.LoadFile(filePath);
                 if (error != null)
                 {
-                    rst.Add(new LoadResult(error, true));
+                    results.Add(new LoadResult(error, true));
                     continue;
                 }
                 // Selecting the baud rate before subscribing keeps this initial assignment from
@@ -442,11 +442,11 @@ namespace TalteZa
                     error = Replace(existsIndex, uiFile);
                     if (error != null)
                     {
-                        rst.Add(new LoadResult(error, true));
+                        results.Add(new LoadResult(error, true));
                     }
                     else
                     {
-                        rst.Add(new LoadResult(info_DuplicatedFile + Path.GetFileName(filePath), false));
+                        results.Add(new LoadResult(info_DuplicatedFile + Path.GetFileName(filePath), false));
                     }
                     continue;
                 }
@@ -464,7 +464,7 @@ namespace TalteZa
                 error = Insert(uiFile, curIndex);
                 if (error != null)
                 {
-                    rst.Add(new LoadResult(error, true));
+                    results.Add(new LoadResult(error, true));
                     continue;
                 }
                 item = uiFile.CreateListViewItem(curIndex, true);
@@ -472,7 +472,7 @@ namespace TalteZa
                 {
                     TagListItems.Insert(curIndex, item);
                 }
-                rst.Add(new LoadResult(info_FileLoaded + Path.GetFileName(filePath), false));
+                results.Add(new LoadResult(info_FileLoaded + Path.GetFileName(filePath), false));
             }
 
             // Extends the start list by however many files were added; replacements do not change
@@ -504,7 +504,7 @@ namespace TalteZa
                     Start_2_Select = 0;
                 }
             }
-            return rst;
+            return results;
         }
 
         /// <summary>
@@ -1020,7 +1020,7 @@ namespace TalteZa
             }
         }
 
-        private string CountString = "N/A";
+        private string CountString = DefaultCountString;
         public const string DefaultCountString = "N/A";
 
         private string FileSizeString;
@@ -1080,12 +1080,12 @@ namespace TalteZa
                 return;
             }
 
-            var subItem = item.SubItems;
+            var subItems = item.SubItems;
             // A row without exactly six sub-items is reset to six empty ones so column indexes
             // below stay valid.
-            if (subItem.Count != ListViewSubItemCount)
+            if (subItems.Count != ListViewSubItemCount)
             {
-                subItem.Clear();
+                subItems.Clear();
                 item.SubItems.AddRange(new string[ListViewSubItemCount]);
             }
 
@@ -1098,27 +1098,27 @@ namespace TalteZa
             if (colume.HasFlag(TagColumeFlag.DisplayName))
             {
                 listViewSubItemsIndex = (int)TagColumeIndex.DisplayName;
-                subItem[listViewSubItemsIndex].Text = DisplayName;
+                subItems[listViewSubItemsIndex].Text = DisplayName;
             }
             if (colume.HasFlag(TagColumeFlag.PartNumber))
             {
                 listViewSubItemsIndex = (int)TagColumeIndex.PartNumber;
-                subItem[listViewSubItemsIndex].Text = PartNumberString;
+                subItems[listViewSubItemsIndex].Text = PartNumberString;
             }
             if (colume.HasFlag(TagColumeFlag.FileSize))
             {
                 listViewSubItemsIndex = (int)TagColumeIndex.FileSize;
-                subItem[listViewSubItemsIndex].Text = FileSizeString;
+                subItems[listViewSubItemsIndex].Text = FileSizeString;
             }
             if (colume.HasFlag(TagColumeFlag.CRC32))
             {
                 listViewSubItemsIndex = (int)TagColumeIndex.CRC32;
-                subItem[listViewSubItemsIndex].Text = FileCrc32_String;
+                subItems[listViewSubItemsIndex].Text = FileCrc32_String;
             }
             if (colume.HasFlag(TagColumeFlag.Count))
             {
                 listViewSubItemsIndex = (int)TagColumeIndex.Count;
-                subItem[listViewSubItemsIndex].Text = CountString;
+                subItems[listViewSubItemsIndex].Text = CountString;
             }
         }
 
@@ -1188,11 +1188,11 @@ namespace TalteZa
             ProgEnabled = editable & progEnable;
         }
 
-        public UiFile(List<ValueString<int>> brList, bool editable, bool progEnabled)
+        public UiFile(List<ValueString<int>> baudrateList, bool editable, bool progEnabled)
         {
-            if (brList != null)
+            if (baudrateList != null)
             {
-                BaudrateList = brList;
+                BaudrateList = baudrateList;
             }
 
             Editable = editable;
