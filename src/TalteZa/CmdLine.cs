@@ -112,12 +112,12 @@ namespace TalteZa
             // Boot files are found by reflection over the generated resource class. Its properties
             // are internal static, hence the NonPublic | Static flags.
             var properties = typeof(Resources).GetProperties(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-            var reference = typeof(byte[]);
+            var byteArrayType = typeof(byte[]);
             int count = 0;
             foreach (var item in properties)
             {
                 // Only byte[] resources whose name contains "Boot" are listed and counted.
-                if (item.PropertyType != reference) continue;
+                if (item.PropertyType != byteArrayType) continue;
                 string name = item.Name;
                 if (!name.Contains("Boot")) continue;
                 ++count;
@@ -202,17 +202,17 @@ namespace TalteZa
 
             byte[] buf = File.ReadAllBytes(path_app);
 
-            var ispList = IspList.HID;
-            char[] chip = null;
-            var boot = false;
-            var result = ChipIsp.FileIdentify(buf, out ispList, out chip, out boot);
+            var ispIndex = IspList.HID;
+            char[] partNumber = null;
+            var encrypted = false;
+            var result = ChipIsp.FileIdentify(buf, out ispIndex, out partNumber, out encrypted);
             if (result != null)
             {
                 Console.WriteLine(result);
                 return false;
             }
 
-            var profile = ChipIsp.GetChipProfile(ispList);
+            var profile = ChipIsp.GetChipProfile(ispIndex);
             if (profile == null || profile.BootSupport == false)
             {
                 Console.WriteLine("\r\nBoot not supported !\r\n");
@@ -240,7 +240,7 @@ namespace TalteZa
             //Get Size
             GetBytesTo(final_fw_size, final_fw, 0x1c);
             //Copy PartNumber
-            Array.Copy(final_fw, 0x8010, final_fw, 0x10, 0x8);
+            Array.Copy(final_fw, GeneralAppOffset + 0x10, final_fw, 0x10, 0x8);
 
             File.WriteAllBytes(path_output, final_fw);
 
@@ -268,14 +268,14 @@ namespace TalteZa
             }
 
             var buf = File.ReadAllBytes(path_app);
-            char[] chip = null;
-            var boot = false;
-            var ispList = IspList.HID;
+            char[] partNumber = null;
+            var encrypted = false;
+            var ispIndex = IspList.HID;
 
-            var result = ChipIsp.FileIdentify(buf, out ispList, out chip, out boot);
+            var result = ChipIsp.FileIdentify(buf, out ispIndex, out partNumber, out encrypted);
             // The profile is looked up before the identify result is checked, but it is only used
             // once that result is known to be null.
-            var profile = ChipIsp.GetChipProfile(ispList);
+            var profile = ChipIsp.GetChipProfile(ispIndex);
 
             if (result != null)
             {
@@ -347,9 +347,9 @@ namespace TalteZa
             Console.WriteLine("\r\n");
             // The handler is attached before Burn, so every progress report during the burn
             // reaches the console.
-            isp.Report += delegate (ProtocolReport arg1, string arg2)
+            isp.Report += delegate (ProtocolReport type, string info)
             {
-                Console.WriteLine(string.Format("{0} : {1}", arg1, arg2));
+                Console.WriteLine(string.Format("{0} : {1}", type, info));
             };
 
             isp.LoadRecord(rec);
