@@ -40,7 +40,7 @@ namespace TalteZa
         }
         private bool _ProgTabPageShown = true;
 
-        public bool ProjTabPageSelected => (PrjListTabControl.SelectedTab == PrjList_ProgTabPage);
+        public bool ProgTabPageSelected => (PrjListTabControl.SelectedTab == PrjList_ProgTabPage);
 
         public bool IsChinese
         {
@@ -64,9 +64,8 @@ namespace TalteZa
 
             this.Text = Properties.Resources.ReleaseTitle;
 
-            string cultureName = CultureInfo.CurrentCulture.Name;
             // This must come after _StrRes is created, because the setter writes its Language.
-            IsChinese = cultureName.StartsWith("zh");
+            IsChinese = CultureInfo.CurrentCulture.Name.StartsWith("zh");
 
             FailedClearBtn.Click += CountClearBtn_Click;
             SucceedClearBtn.Click += CountClearBtn_Click;
@@ -135,8 +134,8 @@ namespace TalteZa
             if (!_ProgIsp.ReadProjectInfo(comName, out byte[] buff)) return;
             // A null result means success, and any other value is the error text. The mode still
             // switches to ProgrammerEdit after a load error.
-            string rt = _ProgPrj.LoadFromStream(buff);
-            if (rt != null) Report(ReportType.Fail, rt);
+            string loadError = _ProgPrj.LoadFromStream(buff);
+            if (loadError != null) Report(ReportType.Fail, loadError);
             Mode = OperatingMode.ProgrammerEdit;
         }
 
@@ -154,19 +153,19 @@ namespace TalteZa
 
             if (this.IsDisposed) return;
 
-            int inc_count;
+            int newCount;
             if (IsSucceed)
             {
-                inc_count = SucceedCount + 1;
+                newCount = SucceedCount + 1;
                 // Counters wrap to 0 once they pass MaxCount.
-                if (inc_count > MaxCount) inc_count = 0;
-                SucceedCount = inc_count;
+                if (newCount > MaxCount) newCount = 0;
+                SucceedCount = newCount;
             }
             else
             {
-                inc_count = FailedCount + 1;
-                if (inc_count > MaxCount) inc_count = 0;
-                FailedCount = inc_count;
+                newCount = FailedCount + 1;
+                if (newCount > MaxCount) newCount = 0;
+                FailedCount = newCount;
             }
         }
 
@@ -197,17 +196,16 @@ namespace TalteZa
                 ComPortBox.ListAddTop(property.Name, true);
             }
 
-            string info = (IsRemove ? info_PortRemoved : info_PortInserted) + property.Name;
-            Report(ReportType.Event, info);
+            Report(ReportType.Event, (IsRemove ? info_PortRemoved : info_PortInserted) + property.Name);
         }
 
-        private void SerialPortMonitor_PortInit(List<DeviceProperties> obj)
+        private void SerialPortMonitor_PortInit(List<DeviceProperties> ports)
         {
-            foreach (DeviceProperties p in obj)
+            foreach (DeviceProperties p in ports)
             {
                 ComPortBox.ListAddTop(p.Name, false);
             }
-            if (obj.Count > 0)
+            if (ports.Count > 0)
             {
                 // Selecting the first port runs the selection handler, which decides the mode for
                 // that port.
@@ -258,8 +256,8 @@ namespace TalteZa
             int profCount = ChipProfs.Length;
             // Slot 0 holds "-", and a null profile or part number also shows as "-", so index i+1
             // always matches profile i.
-            string[] comboxItems = new string[profCount + 1];
-            comboxItems[0] = "-";
+            string[] partNoItems = new string[profCount + 1];
+            partNoItems[0] = DefaultFileInfo;
             for (int i = 0; i < profCount; i++)
             {
                 string partLabel = null;
@@ -268,16 +266,16 @@ namespace TalteZa
                 {
                     partLabel = prof.DisplayPartNo;
                 }
-                if (partLabel == null) partLabel = "-";
-                comboxItems[i + 1] = partLabel;
+                if (partLabel == null) partLabel = DefaultFileInfo;
+                partNoItems[i + 1] = partLabel;
             }
-            FileInfo_PartNoBox.Items.AddRange(comboxItems);
+            FileInfo_PartNoBox.Items.AddRange(partNoItems);
             FileInfo_PartNoBox.SelectedIndexChanged += new EventHandler(FileInfo_PartNoBox_SelectedIndexChanged);
 
             // KtFile
             _IspFile = new UiFile(ChipIsp.GenericBaudrateList, true, false);
             _IspFile.Baudrate = 115200;
-            _IspFile.ShakehandTime = 20000;
+            _IspFile.ShakehandTime = FileHeader.DefaultShakehandTime;
             CurrentFile = _IspFile;
         }
 
@@ -327,7 +325,7 @@ namespace TalteZa
         {
             InternalUpdating = true;
             string filePath = iInfo.SourceFilePath;
-            bool IsNUll = (filePath == null);
+            bool noFile = (filePath == null);
 
             FilePath_PathBox.Text = filePath;
 
@@ -337,7 +335,7 @@ namespace TalteZa
                 IspList isp = iInfo.IspIndex;
                 if (isp == IspList.Unknown)
                 {
-                    comboBox.Items[0] = "-";
+                    comboBox.Items[0] = DefaultFileInfo;
                     comboBox.SelectedIndex = 0;
                 }
                 else
@@ -351,27 +349,25 @@ namespace TalteZa
             {
                 // Files that are not key-only show their own part number in the placeholder item
                 // instead of a profile.
-                comboBox.Items[0] = (IsNUll ? "-" : iInfo.PartNumberString);
+                comboBox.Items[0] = (noFile ? DefaultFileInfo : iInfo.PartNumberString);
                 comboBox.SelectedIndex = 0;
                 if (Mode == OperatingMode.SerialPort)
                 {
-                    comboBox.DropDownEnable = IsNUll;
+                    comboBox.DropDownEnable = noFile;
                 }
                 else
                 {
-                    comboBox.DropDownEnable = !ProjTabPageSelected;
+                    comboBox.DropDownEnable = !ProgTabPageSelected;
                 }
             }
-            FileInfo_ChangeTimeBox.Text = (IsNUll ? "-" : iInfo.DateTimeString);
+            FileInfo_ChangeTimeBox.Text = (noFile ? DefaultFileInfo : iInfo.DateTimeString);
             int fileSize = iInfo.FileSize;
             // A negative size means there is no size to show.
-            FileInfo_FileSizeBox.Text = (fileSize < 0) ? ("-") : (FileSizeString.GetDetailString(iInfo.FileSize));
-            filePath = iInfo.FileCrc32_String;
-            if (filePath == null) filePath = "-";
-            FileInfo_CRC32Box.Text = filePath;
+            FileInfo_FileSizeBox.Text = (fileSize < 0) ? (DefaultFileInfo) : (FileSizeString.GetDetailString(fileSize));
+            FileInfo_CRC32Box.Text = iInfo.FileCrc32_String ?? DefaultFileInfo;
 
-            IspFileClearBtn.Enabled = !IsNUll;
-            IspFileOpenInFolderBtn.Enabled = !IsNUll;
+            IspFileClearBtn.Enabled = !noFile;
+            IspFileOpenInFolderBtn.Enabled = !noFile;
             InternalUpdating = false;
         }
 
@@ -379,19 +375,19 @@ namespace TalteZa
         {
             if (filePath == null) return false;
 
-            bool IsSerialPort = this.IsSerialPort;
+            bool wasSerialPort = IsSerialPort;
 
-            string rlt = null;
+            string errorText = null;
             // The extension check ignores case. A project file replaces the whole project, while
             // other files go into the project in project modes or into _IspFile in SerialPort
             // mode.
             if (Path.GetExtension(filePath).ToLower() == ".ktdprj")
             {
-                if (IsSerialPort) Mode = OperatingMode.ProjectEdit;
+                if (wasSerialPort) Mode = OperatingMode.ProjectEdit;
 
                 _Project.Clear();
-                rlt = _Project.Load(filePath);
-                if (rlt == null)
+                errorText = _Project.Load(filePath);
+                if (errorText == null)
                 {
                     Report(ReportType.Action, ktdprj.info_FileLoaded + Path.GetFileName(filePath));
                 }
@@ -402,12 +398,12 @@ namespace TalteZa
             }
             else
             {
-                if (IsSerialPort == false)
+                if (wasSerialPort == false)
                 {
                     var loadRlt = _Project.AddLast(filePath);
                     if (loadRlt.IsFailed)
                     {
-                        rlt = loadRlt.Message;
+                        errorText = loadRlt.Message;
                     }
                     else
                     {
@@ -417,18 +413,18 @@ namespace TalteZa
                 }
                 else
                 {
-                    rlt = _IspFile.LoadFile(filePath);
-                    if (rlt == null)
+                    errorText = _IspFile.LoadFile(filePath);
+                    if (errorText == null)
                     {
                         Report(ReportType.Action, ktdprj.info_FileLoaded + Path.GetFileName(filePath));
                     }
                     CurrentFile = _IspFile;
                 }
             }
-            bool IsFailed = rlt != null;
+            bool IsFailed = errorText != null;
             if (IsFailed)
             {
-                Report(ReportType.Fail, rlt);
+                Report(ReportType.Fail, errorText);
             }
             else
             {
@@ -446,7 +442,7 @@ namespace TalteZa
         private void LogInit()
         {
             LogRichBox.AutoWordSelection = false;
-            ClearScreenItem.Click += new EventHandler((object obj, EventArgs e) =>
+            ClearScreenItem.Click += new EventHandler((object sender, EventArgs e) =>
             {
                 LogRichBox.Text = "";
             });
@@ -464,11 +460,11 @@ namespace TalteZa
         readonly Color[] ReportColorTable = new Color[]
             {
                 Color.Black,    //空
-                Color.Olive,    //Update
+                Color.Olive,    //Event
                 Color.Red,      //Fail
                 Color.Green,    //Succeed
                 Color.Blue,     //Info
-                Color.HotPink,  //Event
+                Color.HotPink,  //Action
             };
 
         public void Report(ReportType type, string info)
@@ -488,8 +484,8 @@ namespace TalteZa
             int infoLen = info.Length;
             // info is not empty here because of the check above. A trailing '\0' gets a separate
             // newline after the append, and any other ending except '\n' gets one added.
-            char c = info[infoLen - 1];
-            switch (c)
+            char lastChar = info[infoLen - 1];
+            switch (lastChar)
             {
                 case '\0':
                 case '\n': break;
@@ -506,7 +502,7 @@ namespace TalteZa
 
             LogRichBox.AppendText(info);
 
-            if (c == '\0')
+            if (lastChar == '\0')
             {
                 LogRichBox.AppendText("\n");
                 infoLen++;
@@ -609,9 +605,9 @@ namespace TalteZa
                 }
 
                 // Program and erase are disabled only in ProjectEdit mode.
-                bool flag = _OperatingMode != OperatingMode.ProjectEdit;
-                ProgramBtn.Enabled = flag;
-                EraseBtn.Enabled = flag;
+                bool ispAllowed = _OperatingMode != OperatingMode.ProjectEdit;
+                ProgramBtn.Enabled = ispAllowed;
+                EraseBtn.Enabled = ispAllowed;
 
                 ReloadModeRelatedText();
             }
@@ -626,9 +622,9 @@ namespace TalteZa
         [StructLayout(LayoutKind.Sequential)]
         private struct COPYDATASTRUCT_String
         {
-            public COPYDATASTRUCT_String(ulong cbdata, string data)
+            public COPYDATASTRUCT_String(ulong dwdata, string data)
             {
-                dwData = new System.IntPtr((long)cbdata);
+                dwData = new System.IntPtr((long)dwdata);
                 lpData = data;
                 // Bytes of the ANSI string with its terminating NUL; a null path (no file given)
                 // sends none.
@@ -656,11 +652,10 @@ namespace TalteZa
             {
                 case 0x004A: // WM_COPYDATA
                     {
-                        COPYDATASTRUCT_String rev = (COPYDATASTRUCT_String)m.GetLParam(typeof(COPYDATASTRUCT_String));
-                        string path = rev.lpData;
+                        COPYDATASTRUCT_String copyData = (COPYDATASTRUCT_String)m.GetLParam(typeof(COPYDATASTRUCT_String));
                         // The result is not checked, so paths received this way are not added to
                         // the file history.
-                        LoadFile(path);
+                        LoadFile(copyData.lpData);
                         break;
                     }
                 default:
