@@ -227,7 +227,7 @@ namespace TalteZa
 
         private void ProgressForm_Shown(object sender, EventArgs e)
         {
-            var com = SerialPortMonitor.GetPortProperties(ComPortBox.SelectedValue as string);
+            var port = SerialPortMonitor.GetPortProperties(ComPortBox.SelectedValue as string);
             string err;
             
             if (IsSerialPort)
@@ -235,21 +235,21 @@ namespace TalteZa
                 switch (_IspType)
                 {
                     case UartIspType.Program:
-                        err = _ChipIsp.Burn(com);
+                        err = _ChipIsp.Burn(port);
                         break;
                     case UartIspType.Erase:
                         var file = CurrentFile;
-                        err = _ChipIsp.Erase(com, file.AutoReset, file.ShakehandTime);
+                        err = _ChipIsp.Erase(port, file.AutoReset, file.ShakehandTime);
                         break;
                     case UartIspType.ReadInfo:
-                        err = _ChipIsp.ReadChipInfo(com);
+                        err = _ChipIsp.ReadChipInfo(port);
                         break;
                     case UartIspType.BootRestore:
                         var chipBootData = (BootPara_BootRestoreSelBox.Enabled) 
                             ? (BootPara_BootRestoreSelBox.SelectedIndex == 1)
                             ? Resources.KT16xxA_FT1123_BootV2_65F4268C 
                             : null : null;
-                        err = _ChipIsp.BootRestore(com, chipBootData);
+                        err = _ChipIsp.BootRestore(port, chipBootData);
                         break;
                     default:
                         err = Basic.info_NotImplemented;
@@ -260,11 +260,11 @@ namespace TalteZa
             {
                 if(_IspType == UartIspType.Erase)
                 {
-                    err = _ProgIsp.Erase(com);
+                    err = _ProgIsp.Erase(port);
                 }
                 else if (_IspType == UartIspType.Program)
                 {
-                    err = _ProgIsp.Burn(com);
+                    err = _ProgIsp.Burn(port);
                 }
                 else
                 {
@@ -483,7 +483,7 @@ namespace TalteZa
             FileInfo_ChangeTimeLabel.Text = iRes.GetText("FileInfo.ChangeTime");
             ProgPara_CountDownBox.Text = iRes.GetText("Para.Countdown");
             ProgPara_BeepBox.Text = iRes.GetText("Para.Beep");
-            ProgPara_VppSelBox.Items[3] = iRes.GetText("Para.Floating");
+            ProgPara_VppSelBox.Items[(int)VppCtrl.Floating] = iRes.GetText("Para.Floating");
 
             String str;
 
@@ -545,17 +545,16 @@ namespace TalteZa
                                isSerialPort ? tip_PrjCollapseBtn_Expand : tip_PrjCollapseBtn_Collapse);
             MainTip.SetToolTip(GenericPara_AutoResetBox, isSerialPort ? null : tip_GenericPara_AutoReset);
 
-            var indicaterTextBox = ModeIndicateLabel;
             switch (_OperatingMode)
             {
                 case OperatingMode.SerialPort:
-                    indicaterTextBox.Text = str_SerialPort;
+                    ModeIndicateLabel.Text = str_SerialPort;
                     break;
                 case OperatingMode.ProgrammerEdit:
-                    indicaterTextBox.Text = str_ProgrammerEdit;
+                    ModeIndicateLabel.Text = str_ProgrammerEdit;
                     break;
                 case OperatingMode.ProjectEdit:
-                    indicaterTextBox.Text = str_ProjectEdit;
+                    ModeIndicateLabel.Text = str_ProjectEdit;
                     break;
             }
 

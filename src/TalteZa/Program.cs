@@ -17,26 +17,26 @@ namespace TalteZa
         [STAThread]
         static int Main(string[] args)
         {
-            var preload = false;
+            var succeeded = false;
             if (args.Length == 0)
             {
-                preload = UiStart(null);
-                return Convert.ToInt32(preload);
+                succeeded = UiStart(null);
+                return Convert.ToInt32(succeeded);
             }
 
-            var param1 = args[0];
+            var firstArg = args[0];
             // A first argument with no extension is a command: output goes to the parent console.
             // Anything else is a file to open in the window.
-            if (string.IsNullOrEmpty(Path.GetExtension(param1)))  //Cmd command
+            if (string.IsNullOrEmpty(Path.GetExtension(firstArg)))  //Cmd command
             {
                 Kernel32.AttachConsole(-1);
-                preload = CmdLine.CmdRun(args);
+                succeeded = CmdLine.CmdRun(args);
             }
             else //UI start with file
             {
-                preload = UiStart(param1);
+                succeeded = UiStart(firstArg);
             }
-            return Convert.ToInt32(preload);
+            return Convert.ToInt32(succeeded);
         }
 
         private static bool UiStart(string preloadFilePath)
