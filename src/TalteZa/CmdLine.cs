@@ -40,7 +40,7 @@ namespace TalteZa
             {"burn", Burn},
         };
 
-        private const int GeneralAppOffset = 0x8000; //32KB
+        private const int GeneralAppOffset = UartIsp.AppOffset; //32KB
 
         private const string hint_PreloadRun = "@ PreloadRun : Start UI form with preload file path, only 1 file is accepted.\r\n" +
                                                "TalteZa.exe (Path of *.bin|*.ktdprj)\r\n";
